@@ -1,0 +1,5 @@
+public static class Character
+{
+	public static void Register() { }
+	public static string Status() => "";
+}

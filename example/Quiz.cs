@@ -1,0 +1,5 @@
+public static class Quiz
+{
+	public static void Register() { }
+	public static string Status() => "";
+}
