@@ -74,6 +74,8 @@ public class Host
 		Dogfight.TestMenu = scene == "Game_Dogfight";
 		Engine.LoadScene(scene);
 		Dogfight.TestMenu = false;
+		// The scene's first frame starts it, before anything is clicked.
+		Engine.Frame();
 	}
 
 	/// <summary>A toggle flips; what the scene wires to the object runs; other objects hear OnMouseUp.</summary>

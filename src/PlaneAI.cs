@@ -225,7 +225,7 @@ public class PlaneAI : MonoBehaviour
 
 	void CheckTargetState ()
 	{
-		if (Target.tag == "Untagged") assignTarget();
+		if (Target.tag == "Trash") assignTarget();
 	}
 
 	void assignTarget ()

@@ -16,6 +16,7 @@ static class Play
 		PlayerPrefs.DeleteAll();
 		Input.ResetDevice();
 		Time.timeScale = 1;
+		Engine.QuitRequested = false;
 		var host = new Host(scene);
 		Run(host, commands);
 		return host;

@@ -79,7 +79,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool engine = t.Assembly == typeof(Object).Assembly;
-					if (f.Attributes.HasFlag(FieldAttributes.NotSerialized) || !(f.IsPublic || engine || f.IsDefined(typeof(SerializeField)))) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || engine || f.IsDefined(typeof(SerializeField)))) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 		}
