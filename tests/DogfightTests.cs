@@ -1,0 +1,181 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class DogfightTests
+{
+	static GameObject Player => GameManager.Player1;
+	static PlaneSimulation Sim => Player.GetComponent<PlaneSimulation>();
+	static GameObject[] Team(string tag) => GameObject.FindGameObjectsWithTag(tag);
+	static GameObject Find(string name) => GameObject.Find(name);
+
+	[Theory]
+	[InlineData(false, false, "InGameUI_Touch", "MainCanvas(Clone)", "TouchInputUI(Clone)")]
+	[InlineData(true, false, "InGameUI_Gamepad", "MainCanvas(Clone)", "InstrumentsUI_british(Clone)")]
+	[InlineData(true, true, "InGameUI_VR", "Main Camera", null)]
+	[InlineData(false, true, "InGameUI_Cardboard", "Player_SopwithCamel_HQ(Clone)", null)]
+	public void SetupMakesThePlanesTheWorldAndTheModesUI(bool pad, bool vr, string menu, string menuParent, string controls)
+	{
+		var host = Play.Start("Game_Menu");
+		PlayerPrefs.SetInt("SopwithEnemyNumber", 3);
+		PlayerPrefs.SetInt("SopwithWingmanNumber", 2);
+		PlayerPrefs.SetInt("AlliedEnemyPlaneB", 5);
+		if (pad) host.Run("joystick Pad");
+		host.Run("click Sopwith", vr ? "click OptionsVR" : "run 1", "click Start", "run 2");
+
+		Assert.Equal(("Player_SopwithCamel_HQ(Clone)", "Team_A"), (Player.name, Player.tag));
+		var enemies = Team("Team_B");
+		Assert.Equal(new[] { "AI_AlbatrosD3_HQ(Clone)", "AI_FokkerDr1_HQ(Clone)", "AI_AlbatrosD3_HQ(Clone)" }, enemies.Select(e => e.name));
+		Assert.Equal(new[] { 0, 40, -40 }, enemies.Select(e => Mathf.RoundToInt(e.transform.position.x)));
+		var wingmen = Team("Team_A").Where(g => g != Player).ToArray();
+		Assert.Equal(new[] { 40, -40 }, wingmen.Select(e => Mathf.RoundToInt(e.transform.position.x)));
+		Assert.All(wingmen, w => Assert.Equal(("AI_SopwithCamel_HQ(Clone)", "Team_B"), (w.name, w.GetComponent<PlaneAI>().Target.tag)));
+		Assert.All(enemies, e => Assert.Equal("Team_A", e.GetComponent<PlaneAI>().Target.tag));
+		Assert.Contains(Find("Marker").GetComponent<TargetEnemy>().Target, enemies);
+		Assert.NotNull(Find("Ground_HQ(Clone)"));
+		Assert.Equal(Settings.Clouds, Find("Clouds_HQ(Clone)").GetComponent<Cloud_ParticleSystem>().Quantity);
+		Assert.Equal(menuParent, Find(menu + "(Clone)").transform.parent.name);
+		if (controls != null) Assert.NotNull(Find(controls));
+		Assert.Equal(vr, GameManager.Paused);
+		Assert.Equal("", Play.Log.ToString());
+	}
+
+	[Fact]
+	public void TheGamepadFliesThePlaneWhileTheWorldMovesAgainstIt()
+	{
+		var host = Play.Start("Game_Dogfight", "run 30");
+		float height = Player.transform.position.y;
+		var ground = Find("Ground_HQ(Clone)").GetComponent<Renderer>().material;
+		var tree = Find("Tree(Clone)").transform.position;
+
+		host.Run("axis Secondary Y 1", "run 30");
+		Assert.True(Sim.SteeringInput.x < -0.9f);
+		host.Run("axis Secondary Y 0", "run 60");
+		Assert.True(Player.transform.position.y > height + 20);
+		Assert.InRange(new Vector2(Player.transform.position.x, Player.transform.position.z).magnitude, 0, 2);
+		Assert.True(PlanePosition.PositionMemory.z > 50);
+		Assert.True(ground.GetTextureOffset("_MainTex").y < 0);
+		Assert.True(Find("Tree(Clone)").transform.position.z < tree.z - 50);
+
+		host.Run("axis Secondary X 1", "run 20", "axis Secondary X 0");
+		Assert.True(Sim.SteeringInput.z < -0.5f);
+		Assert.InRange(Player.transform.eulerAngles.z, 200, 350);
+
+		host.Run("axis Primary Y 1", "run 10", "hold Button 3", "run 1", "release Button 3");
+		Assert.Equal((0.15f, 0), (Sim.Throttle, Sim.Ignition));
+		float rpm = Sim.RPM;
+		host.Run("run 60");
+		Assert.True(Sim.RPM < rpm - 50);
+	}
+
+	static Host FromMenu(params string[] options)
+	{
+		var host = Play.Start("Game_Menu", "click Sopwith");
+		host.Run(options);
+		host.Run("click Start", "run 2");
+		return host;
+	}
+
+	[Fact]
+	public void TouchControlsSteerThrottleAndSwitchTheEngine()
+	{
+		var host = FromMenu();
+		host.Run("axis Pitch -1", "run 30");
+		Assert.True(Sim.SteeringInput.x < -0.9f);
+		Assert.Equal(new Color(1, .4f, .4f), Find("Stick").GetComponent<Image>().color);
+		host.Run("axis Pitch 0", "axis Yaw 1", "run 30");
+		Assert.True(Sim.SteeringInput.y > 0.9f);
+		host.Run("hold Roll", "run 30");
+		Assert.True(Sim.SteeringInput.z < -0.9f && Mathf.Abs(Sim.SteeringInput.y) < 0.1f);
+		host.Run("hold ThrottleNeg", "hold Ignition", "run 40");
+		Assert.Equal((0.15f, 0), (Sim.Throttle, Sim.Ignition));
+		host.Run("release ThrottleNeg", "hold ThrottlePos", "release Ignition", "run 2", "hold Ignition", "run 1");
+		Assert.True(Sim.Throttle > 0.15f && Sim.Ignition == 1);
+	}
+
+	[Fact]
+	public void TiltSteersByAllThreeAxesOnTheMirroredControls()
+	{
+		var host = FromMenu("click Tilt2Steer", "click MirrorUI");
+		Assert.NotNull(Find("TiltInputUImirrored(Clone)"));
+		host.Run("axis Roll 1", "axis Yaw -1", "run 30");
+		Assert.True(Sim.SteeringInput.z > 0.9f && Sim.SteeringInput.y < -0.9f);
+		Assert.Contains("(0.0, 0.0, 0.0)", Play.Log.ToString());
+	}
+
+	[Fact]
+	public void CardboardSteersTowardTheHeadOnlyWithAFingerOnTheScreen()
+	{
+		var host = FromMenu("click OptionsVR");
+		host.Run("hold x", "run 1", "release x", "look -30 0 0", "run 30");
+		Assert.False(GameManager.Paused);
+		Assert.Equal(Vector3.zero, Sim.SteeringInput);
+		host.Run("touch 1", "run 30");
+		Assert.True(Sim.SteeringInput.x < -0.9f);
+		host.Run("look 0 40 0", "run 30");
+		Assert.True(Sim.SteeringInput.y > 0.9f && Mathf.Abs(Sim.SteeringInput.x) < 0.1f);
+	}
+
+	[Fact]
+	public void TheCockpitFollowsThePlaneAndTheCameraFocusesZoomsAndLooksFree()
+	{
+		var host = Play.Start("Game_Dogfight", "axis Secondary Y 1", "run 20");
+		Assert.Equal(360 + 20 * Sim.SteeringInput.x, Find("Steering").transform.localEulerAngles.x, 1);
+		Assert.Equal(45, Find("Throttle").transform.localEulerAngles.x, 0);
+		var elevator = Find("Elevator").transform.forward;
+		Assert.True(Vector3.Dot(elevator, Find("RudderDown").transform.forward) > Vector3.Dot(elevator, Find("RudderUp").transform.forward) + 0.1f);
+		Assert.Equal(Mathf.Round(Sim.RPM) + "\nRPM", Find("RPM").GetComponent<Text>().text);
+		Assert.Equal(Mathf.Round(Player.transform.position.y * 3.28f) + "\nft", Find("Height").GetComponent<Text>().text);
+		Assert.Equal(Mathf.Round(Sim.Speed.z * 2.237f) + "\nmph", Find("Speed").GetComponent<Text>().text);
+
+		host.Run("axis Secondary Y 0", "axis Secondary X 1", "run 15", "axis Secondary X 0", "run 40");
+		Assert.True(Player.transform.up.y < 0.8f && Find("Compass").transform.up.y > 0.98f);
+
+		var camera = Camera.main;
+		host.Run("hold Button 5", "hold Button 6", "run 60");
+		Assert.Equal(40, camera.fieldOfView, 0);
+		Assert.True(Vector3.Dot(camera.transform.forward, Find("Marker").transform.forward) > 0.95f);
+		host.Run("release Button 6", "hold Button 7", "run 30");
+		Assert.True(camera.GetComponentInParent<PlaneControlCam>().Lock);
+		host.Run("release Button 5", "release Button 7", "run 60");
+		Assert.Equal(90, camera.fieldOfView, 0);
+		Assert.True(Vector3.Dot(camera.transform.forward, Player.transform.forward) > 0.95f);
+	}
+
+	[Fact]
+	public void ThePlayerFliesTheChosenPaintAndAIPlanesATeamPaint()
+	{
+		var host = Play.Start("Game_Menu");
+		PlayerPrefs.SetInt("SopwithWingmanNumber", 1);
+		host.Run("click Sopwith", "click SColor3", "click Start", "run 2");
+
+		var materials = Player.GetComponentsInChildren<PlaneMaterials>()[0].GetComponent<Renderer>().materials;
+		Assert.Equal(("Fabric_Alt", Settings.Paints[4], Settings.Paints[5]), (materials[0].name, materials[0].color, materials[1].color));
+		Assert.Equal((1, -1), (materials[0].GetInt("_NS"), materials[1].GetInt("_NS")));
+		Color Paint(GameObject g) => g.GetComponentsInChildren<Renderer>()[0].materials[0].color;
+		var allied = Enumerable.Range(0, 5).Select(i => Settings.Paints[2 * i]).ToArray();
+		Assert.Contains(Paint(Team("Team_A").Single(g => g != Player)), allied);
+		Assert.Contains(Paint(Team("Team_B")[0]), Enumerable.Range(5, 5).Select(i => Settings.Paints[2 * i]));
+	}
+
+	[Fact]
+	public void EngineSoundFollowsTheRevolutionsAndPauseMutesThePlanes()
+	{
+		var host = Play.Start("Game_Dogfight", "run 10");
+		var loops = Player.GetComponent<PlaneAudio>().Front;
+		Assert.Equal((0f, 0f, 1f), (loops[1].volume, loops[2].volume, loops[3].volume));
+		Assert.True(loops[3].pitch > 1);
+
+		host.Run("hold Button 3", "run 200");
+		Assert.InRange(Sim.RPM, 200, 500);
+		Assert.True(loops[1].volume > 0 && loops[2].volume > 0 && loops[3].volume == 0);
+		Assert.Equal(0.8f, loops[3].pitch, 2);
+
+		var mixer = (UnityEngine.Audio.AudioMixer)Resources.Load("Audiomixer/Game_Master");
+		host.Run("hold Button 1", "run 1");
+		Assert.True(mixer.GetFloat("PlanesVol", out float level) && level == -80 && GameManager.Paused);
+		host.Run("release Button 1", "run 1", "hold Button 1", "run 1");
+		Assert.True(mixer.GetFloat("PlanesVol", out level) && level == 0 && !GameManager.Paused);
+	}
+}
