@@ -151,7 +151,7 @@ public static class Dogfight
 		gear.With<Gear>(g => g.Plane = root);
 
 		// Ahead of the plane's own colliders, so its bullets leave without touching it.
-		var guns = Make.Node("Guns", root.transform, new Vector3(0, 0.7f, 5));
+		var guns = Make.Node("Guns", root.transform, new Vector3(0, 0.3f, 5));
 		guns.With<AudioSource>();
 		var gun = guns.With<Gun>(g => (g.BulletPrefab, g.FireRate) = (Bullet(low ? "FX_Bullet_LQ" : "FX_Bullet_HQ"), 20));
 		Make.Node("GunHandle_R", guns.transform, new Vector3(0.2f, 0, -0.3f)).With<GunHandle>(h => h.Gun = gun);

@@ -1,5 +1,136 @@
+// The VR quiz scene (Quiz), built as its scene file would set it up: a menu, two rounds of a phone
+// call, a question and three answers, and a finale, all chosen by gaze and the trigger. Art is
+// blank: renderers without meshes, clips that hold nothing.
+using System.Linq;
+using UnityEngine;
+
 public static class Quiz
 {
-	public static void Register() { }
-	public static string Status() => "";
+	/// <summary>Where the head is in the menu and in the quiz; each target sits around one of them.</summary>
+	static readonly Vector3 MenuView = new Vector3(0, 0, -4), QuizView = Vector3.zero;
+
+	public static void Register() => Engine.RegisterScene("Quiz", Build);
+
+	static void Build()
+	{
+		var manager = Make.Node("Quiz_Manager");
+		manager.With<States>();
+		var stage = Make.Node("Stage", null, new Vector3(0, 0, 8)).transform;
+		var globals = manager.With<globalVariables>(g => (g.Speed, g.In, g.Out, g.targetStage) = (2, 1, 2, stage));
+		globals.targetQIn = Make.Node("QuestionIn", null, new Vector3(-10, 3, 8)).transform;
+		globals.targetQOut = Make.Node("QuestionOut", null, new Vector3(10, 3, 8)).transform;
+
+		var spots = "ABC".Select((c, i) =>
+		{
+			var spot = Make.Node("Spot" + c, null, new Vector3(6 * i - 6, 6, 4));
+			spot.With<Light>();
+			spot.With<Light_Input>(l => l.StageTarget = stage);
+			return spot;
+		}).ToArray();
+		var point = Make.Node("PointLight", null, new Vector3(0, 4, 0));
+		point.With<Light>();
+		point.With<Pointlight_Input>();
+		Make.Node("ResetLights").With<ResetLights>(r => r.Equator = new Color(.4f, .4f, .4f));
+		Make.Node("Lamp", null, spots[0].transform.position).With<LookUp>(l => l.MyLamp = spots[0].transform);
+
+		// The phone stands behind the calls, which take turns at the same place.
+		var phone = Make.Node("Phone", null, Quaternion.Euler(0, 30, 0) * new Vector3(0, 0, 9));
+		phone.With<Phone>(p => p.Ring = Sound(phone));
+
+		// Each entry shows its text while gazed at; Restart turns the middle spot to itself.
+		var title = Shown("Title", null, MenuView + new Vector3(0, 3, 10));
+		Shown("Subtitle", null, MenuView + new Vector3(0, 2, 10)).With<Copy_Fade>(c => c.ToBeCopied = title);
+		var start = Target("Start", 1, MenuView, 0, -20, 10, Shown("Rules", null, MenuView + new Vector3(-6, 3, 10)));
+		var welcome = Target("Welcome", 0, MenuView, 0, 0, 10, title);
+		(welcome.Active, welcome.AndThis) = (true, start.gameObject);
+		Target("Restart", 6, MenuView, 0, 20, 10, spots[1]);
+
+		// Rounds 0 and 1, then the finale as round 2.
+		for (int round = 0; round <= 2; round++)
+		{
+			bool final = round == 2;
+			var question = Make.Node(final ? "Congrats" : "Question" + round, final ? Make.Node("Finale").transform : null, new Vector3(0, 3, 10));
+			var call = Target("Call" + round, final ? 5 : 2, QuizView, 0, 30, 8, question);
+			call.MyAudio = Sound(call.gameObject).gameObject;
+			question.With<Timer>(t => t.Duration = 3);
+			var asked = question.With<Question>(q => (q.MyRound, q.MyCall, q.RestartOption) = (round, call.gameObject, final));
+			asked.MyQuestion = Shown("Text", question.transform);
+			(asked.MyAudioQ, asked.MyAudioA) = (Sound(Make.Node("AudioQ", question.transform)).gameObject, Sound(Make.Node("AudioA", question.transform)).gameObject);
+			if (final) break;
+
+			// A and B are wrong, C is right; each answer turns a spot light to itself. The right one
+			// closes the round's call with the wrong answers.
+			var answer = Make.Node("Answer" + round).With<Answer>(a => a.MyRound = round);
+			var answers = "ABC".Select((c, i) => Target(c.ToString() + round, i < 2 ? 3 : 4, QuizView, 15, 20 * i - 20, 8, spots[i], answer.transform)).ToArray();
+			foreach (var a in answers) a.MyAudio = Sound(a.gameObject).gameObject;
+			answers[2].gameObject.With<Timer>(t => t.Duration = 2);
+			answers[2].AndThis = call.gameObject;
+			(answer.AntwortA, answer.AntwortB, answer.AntwortC) = (answers[0].gameObject, answers[1].gameObject, answers[2].gameObject);
+		}
+
+		var confetti = Make.Node("Confetti");
+		var particles = Make.Node("Particles", confetti.transform);
+		particles.With<ParticleSystem>();
+		particles.SetActive(false);
+		confetti.With<Confetti_States>(c => (c.Hidden, c.OnTop) = (Make.Node("ConfettiHidden", null, new Vector3(0, 12, 8)).transform, Make.Node("ConfettiOnTop", null, new Vector3(0, 6, 8)).transform));
+		confetti.With<Timer>(t => t.Duration = 2);
+		confetti.With<Konfetti>(k => k.Confetti = particles);
+
+		// Behind everything, so the cursor rests on it where no target is.
+		var backdrop = Make.Node("Backdrop", null, new Vector3(0, 0, 30));
+		backdrop.With<MeshRenderer>();
+		backdrop.With<BoxCollider>(c => c.size = new Vector3(80, 60, 1));
+		backdrop.With<Backdrop_States>();
+		var ambience = Make.Node("Ambience");
+		Sound(ambience);
+		ambience.With<AmbientVolume>();
+		var bubble = Make.Node("Bubble", null, new Vector3(-8, 2, 12));
+		bubble.With<SkinnedMeshRenderer>();
+		bubble.With<Timer>(t => (t.Duration, t.Go) = (2, true));
+		bubble.With<Loop>();
+		bubble.With<Loop_Morph>(l => l.Offset = .5f);
+		bubble.With<Loop_Scale>(l => (l.minimalScale, l.maximalScale) = (.5f, 1));
+		bubble.With<Loop_Transparency>(l => l.Pingpong = true);
+
+		// Built last, so each physics step the targets read the gaze of the step before and the
+		// status shows the gazed one.
+		var camera = Make.Node("Main Camera", null, MenuView);
+		camera.tag = "MainCamera";
+		camera.With<Camera>();
+		camera.With<Camera_States>(c => (c.Menue, c.Quiz) = (Make.Node("MenuView", null, MenuView).transform, Make.Node("QuizView", null, QuizView).transform));
+		var cursor = Make.Node("Cursor", camera.transform, new Vector3(0, 0, 2));
+		Make.Node("Cursor_Geo", cursor.transform).With<MeshRenderer>();
+		camera.With<GazeAt>(g => (g.Cursor, g.Default, g.GetInput) = (cursor, 1, 1 << 8));
+	}
+
+	static GameObject Shown(string name, Transform parent = null, Vector3 position = default)
+	{
+		var g = Make.Node(name, parent, position);
+		g.With<MeshRenderer>();
+		g.With<Fade>();
+		return g;
+	}
+
+	/// <summary>A gaze target at these angles and distance from a view point, turned to face it, so
+	/// that moving in and out keeps it on the same ray.</summary>
+	static GazeInput Target(string name, int state, Vector3 view, float pitch, float yaw, float distance, GameObject triggerThis, Transform parent = null)
+	{
+		var turn = Quaternion.Euler(pitch, yaw, 0);
+		var g = Shown(name, parent, view + turn * new Vector3(0, 0, distance));
+		g.transform.rotation = turn;
+		g.With<BoxCollider>();
+		return g.With<GazeInput>(t => (t.TargetState, t.TriggerThis) = (state, triggerThis));
+	}
+
+	static AudioSource Sound(GameObject g) => g.With<AudioSource>(s => s.clip = AudioClip.Create(g.name, 44100, 1, 44100, false));
+
+	public static string Status()
+	{
+		var states = GameObject.Find("Quiz_Manager").GetComponent<States>();
+		var targets = Object.FindObjectsOfType(typeof(GazeInput)).Cast<GazeInput>().ToArray();
+		var lights = Object.FindObjectsOfType(typeof(Light)).Cast<Light>().ToArray();
+		// A wrong answer turns every light red and ResetLights turns them all back alike.
+		var c = lights[0].color;
+		return Make.Format($"state {states.State} round {states.Round} active {string.Join(",", targets.Where(t => t.Active).Select(t => t.name).DefaultIfEmpty("-"))} gazed {targets.FirstOrDefault(t => t.GazedAt)?.name ?? "-"} cursor {GameObject.Find("Cursor").transform.position} phone {(GameObject.Find("Phone").GetComponent<Phone>().phoneAnswered ? "answered" : "ringing")} lights {string.Join(" ", lights.Select(l => Make.Format($"{l.intensity:F1}")))} colour ({c.r:F2}, {c.g:F2}, {c.b:F2}) camera {Camera.main.transform.position}");
+	}
 }

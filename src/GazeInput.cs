@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// One selectable gaze target; TargetState selects its role and is written to the quiz state when
@@ -262,6 +263,7 @@ public class GazeInput : MonoBehaviour
 
     void Restart()
     {
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
     void NoInput()

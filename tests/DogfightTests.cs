@@ -60,7 +60,7 @@ public class DogfightTests
 
 		host.Run("axis Secondary X 1", "run 20", "axis Secondary X 0");
 		Assert.True(Sim.SteeringInput.z < -0.5f);
-		Assert.InRange(Player.transform.eulerAngles.z, 200, 350);
+		Assert.True(Player.transform.right.y < -0.05f);
 
 		host.Run("axis Primary Y 1", "run 10", "hold Button 3", "run 1", "release Button 3");
 		Assert.Equal((0.15f, 0), (Sim.Throttle, Sim.Ignition));

@@ -1,0 +1,214 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class FightTests
+{
+	static GameObject Player => GameManager.Player1;
+	static GameObject[] Team(string tag) => GameObject.FindGameObjectsWithTag(tag);
+	static GameObject Find(string name) => GameObject.Find(name);
+	static GameObject[] Flying(GameObject plane) => plane.GetComponentsInChildren<Gun>()[0].Bullets.Where(b => b.transform.parent == null).ToArray();
+	static string Units => string.Join(",", Object.FindObjectsOfType(typeof(UI_Scale)).Cast<UI_Scale>().Where(u => u.transform.localScale.x > 0).Select(u => u.name));
+	static string Info => Object.FindObjectsOfType(typeof(InGameMenu)).Cast<InGameMenu>().Single().InfoText.text;
+
+	static Host Fight(int enemies = 1, int wingmen = 0, int height = 20, int enemyHeight = 20)
+	{
+		var host = Play.Start("Game_Menu");
+		PlayerPrefs.SetInt("SopwithEnemyNumber", enemies);
+		PlayerPrefs.SetInt("SopwithWingmanNumber", wingmen);
+		PlayerPrefs.SetInt("SopwithPlayerHeight", height);
+		PlayerPrefs.SetInt("SopwithEnemyHeight", enemyHeight);
+		host.Run("joystick Pad", "click Sopwith", "click Start", "run 2");
+		return host;
+	}
+
+	// The first enemy flies ahead of the player the same way, gun to tail, with its pilot out.
+	static GameObject EnemyAhead(float distance)
+	{
+		var enemy = Team("Team_B")[0];
+		enemy.GetComponent<PlaneAI>().enabled = false;
+		enemy.transform.rotation = Player.transform.rotation;
+		enemy.transform.position = Player.transform.position + new Vector3(0, 0.3f, distance);
+		enemy.GetComponent<Rigidbody>().velocity = Player.GetComponent<Rigidbody>().velocity;
+		return enemy;
+	}
+
+	static void RunUntil(Host host, System.Func<bool> done, System.Action between = null)
+	{
+		for (int i = 0; i < 60 && !done(); i++)
+		{
+			between?.Invoke();
+			host.Run("run 10");
+		}
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void GunsFirePooledBulletsThatFlyStretchAndComeBack()
+	{
+		var host = Play.Start("Game_Dogfight", "hold Button 8", "run 30");
+		var flying = Flying(Player);
+		Assert.InRange(flying.Length, 4, 6);
+		Assert.All(flying, b => Assert.True(b.transform.localScale.z > 10 && b.GetComponent<BoxCollider>().enabled));
+		var gun = Player.GetComponentsInChildren<Gun>()[0];
+		RunUntil(host, () => gun.Reloading);
+		Assert.True(Find("Gunfire").transform.localScale.x > 0 && Find("GunHandle_R").transform.localEulerAngles.x > 200);
+
+		host.Run("release Button 8", "run 180");
+		Assert.Empty(Flying(Player));
+		Assert.All(gun.Bullets, b => Assert.False(b.GetComponent<BoxCollider>().enabled));
+		Assert.Equal((0f, 0f), (Find("Gunfire").transform.localScale.x, Find("GunHandle_R").transform.localEulerAngles.x));
+	}
+
+	[Theory]
+	[InlineData("run 1", "hold Fire")]
+	[InlineData("click OptionsVR", "hold x")]
+	public void TheTouchFireButtonOrTheCardboardAutofireShoots(string option, string fire)
+	{
+		var host = Play.Start("Game_Menu", "click Sopwith", option, "click Start", "run 2", fire, "run 1");
+		EnemyAhead(150);
+		Assert.Empty(Flying(Player));
+		host.Run("run 20");
+		Assert.NotEmpty(Flying(Player));
+	}
+
+	[Fact]
+	public void BulletHitsCostHealthUntilTheBodyExplodesAndTheDownedEnemyScores()
+	{
+		var host = Fight(enemies: 2);
+		var enemy = EnemyAhead(60);
+		var body = enemy.GetComponentsInChildren<Body>()[0];
+		host.Run("hold Button 8");
+		RunUntil(host, () => body.BodyHealth < 5);
+		Assert.Contains(Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>(), s => s.name == "One shot audio" && Audio.SoundLibrary.Skip(10).Take(5).Contains(s.clip));
+		RunUntil(host, () => enemy.tag == "Trash", () => EnemyAhead(60));
+
+		Assert.Equal((1, "1 OF 2 ENEMIES", "Info"), (GameManager.DeadEnemies, Info, Units));
+		Assert.True(body.BodyHealth <= 0);
+		Assert.True(enemy.GetComponentsInChildren<ParticleSystem>().All(p => p.isPlaying));
+		Assert.Equal(Audio.SoundLibrary[22], enemy.GetComponent<PlaneAudio>().Front[0].clip);
+		Assert.Equal(0, enemy.GetComponent<PlaneSimulation>().Ignition);
+		host.Run("release Button 8", "run 200");
+		Assert.Equal("", Units);
+		Assert.False(GameManager.Win);
+	}
+
+	[Fact]
+	public void AWingOrTheGearAtZeroBreaksOffAndThePlaneLosesItsArea()
+	{
+		var host = Play.Start("Game_Dogfight", "run 1");
+		var sim = Player.GetComponent<PlaneSimulation>();
+		float area = sim.WingArea, mass = Player.GetComponent<Rigidbody>().mass;
+		var wing = Find("Wing_R0").GetComponent<Wing>();
+		var gear = Find("Gear").GetComponent<Gear>();
+		wing.Health = gear.Health = 0;
+		host.Run("run 1");
+
+		foreach (var part in new[] { Find("Wing_R0"), Find("Gear") })
+		{
+			Assert.Equal(("Trash", 8), (part.tag, part.layer));
+			Assert.Null(part.transform.parent);
+			Assert.NotNull(part.GetComponent<Rigidbody>());
+			Assert.NotNull(part.GetComponent<ReferenceFrame>());
+		}
+		Assert.Equal(area * 3 / 4, sim.WingArea, 3);
+		Assert.Equal(mass - sim.WingWeight, Player.GetComponent<Rigidbody>().mass, 3);
+		Assert.Equal(Find("Wing_R0").transform, Find("Cables_R").transform.parent);
+		Assert.True(Find("Wing_R0").GetComponent<Rigidbody>().velocity.magnitude > 40);
+	}
+
+	[Fact]
+	public void AIPilotsTakeTheNearestOpponentClimbAimFireAndTakeTheNextWhenTheirsIsDown()
+	{
+		var host = Fight(wingmen: 1, height: 3, enemyHeight: 2);
+		var enemy = Team("Team_B")[0];
+		var ai = enemy.GetComponent<PlaneAI>();
+		var nearest = Team("Team_A").OrderBy(a => Vector3.Distance(a.transform.position, enemy.transform.position)).First();
+		Assert.Equal(nearest, ai.Target);
+		Assert.Equal(enemy, Team("Team_A").Single(g => g != Player).GetComponent<PlaneAI>().Target);
+
+		float low = enemy.transform.position.y;
+		host.Run("run 120");
+		Assert.True(enemy.transform.position.y > low + 10);
+
+		RunUntil(host, () => Flying(enemy).Length > 0);
+		Assert.True(Vector3.Distance(enemy.transform.position, ai.Target.transform.position) < ai.AttackRange);
+		Assert.True(Vector3.Dot(enemy.transform.forward, (ai.Target.transform.position - enemy.transform.position).normalized) > 0.9f);
+
+		var first = ai.Target;
+		first.tag = "Trash";
+		host.Run("run 1");
+		Assert.NotEqual(first, ai.Target);
+		Assert.Equal("Team_A", ai.Target.tag);
+	}
+
+	[Fact]
+	public void TheMarkerLocksTheNearestEnemyZapsThroughThemAndReplacesADownedOne()
+	{
+		var host = Fight(enemies: 3);
+		var marker = Find("Marker");
+		var enemies = Team("Team_B");
+		GameObject Target() => marker.GetComponent<TargetEnemy>().Target;
+		Assert.Equal(enemies[0], Target());
+		Assert.True(Vector3.Dot(marker.transform.forward, (enemies[0].transform.position - marker.transform.position).normalized) > 0.999f);
+
+		host.Run("hold Button 2", "run 1", "release Button 2", "run 1");
+		Assert.Equal(enemies[1], Target());
+		host.Run("hold Button 4", "run 1", "release Button 4", "run 1", "hold Button 4", "run 1", "release Button 4", "run 1");
+		Assert.Equal(enemies[2], Target());
+
+		enemies[2].tag = "Trash";
+		host.Run("run 1");
+		Assert.Equal(enemies[0], Target());
+	}
+
+	static void Press(Host host, string button) => host.Run("hold " + button, "run 1", "release " + button, "run 1");
+
+	[Fact]
+	public void PauseTogglesAndWhilePausedIgnitionGoesToTheMenuAndZapRestarts()
+	{
+		var host = Fight();
+		Press(host, "Button 1");
+		Assert.Equal((true, 0f, "Pause,Exit"), (GameManager.Paused, Time.timeScale, Units));
+		Press(host, "Button 1");
+		Assert.Equal((false, 1f, ""), (GameManager.Paused, Time.timeScale, Units));
+
+		var player = Player;
+		Press(host, "Button 1");
+		Press(host, "Button 2");
+		Assert.Equal("Game_Dogfight", SceneManager.GetActiveScene().name);
+		Assert.True(player == null && Player != null && !GameManager.Paused);
+		Press(host, "Button 1");
+		Press(host, "Button 3");
+		Assert.Equal("Game_Menu", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void ShootingDownEveryEnemyWinsAndPauseThenStartsTheNextWave()
+	{
+		var host = Fight();
+		var enemy = EnemyAhead(60);
+		host.Run("hold Button 8");
+		RunUntil(host, () => GameManager.Win, () => EnemyAhead(60));
+		Assert.Equal((true, "ALL ENEMIES", "Exit,NextWave,Info"), (GameManager.Paused, Info, Units));
+
+		host.Run("release Button 8");
+		Press(host, "Button 1");
+		Assert.True(enemy == null && !GameManager.Win && !GameManager.Paused);
+		var next = Team("Team_B").Single();
+		Assert.Equal(next, Find("Marker").GetComponent<TargetEnemy>().Target);
+		Assert.Equal(Player, next.GetComponent<PlaneAI>().Target);
+		Assert.Equal("", Units);
+	}
+
+	[Fact]
+	public void CrashingIntoTheGroundLosesAndTheDownedPlaneStopsFlying()
+	{
+		var host = Fight(height: 3);
+		host.Run("axis Secondary Y -1", "run 60", "axis Secondary Y 0");
+		RunUntil(host, () => GameManager.Lose);
+		Assert.Equal(("Trash", false, 0), (Player.tag, Player.GetComponent<PlaneController>().enabled, Player.GetComponent<PlaneSimulation>().Ignition));
+		Assert.Equal((true, "YOU", "Exit,Info"), (GameManager.Paused, Info, Units));
+	}
+}
