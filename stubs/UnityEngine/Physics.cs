@@ -100,25 +100,21 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point, normal;
-		public float distance;
 		public Collider collider;
 		public Transform transform => collider.transform;
 	}
 
 	public struct ContactPoint
 	{
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
+		public Vector3 point;
+		public Collider thisCollider;
 	}
 
 	public class Collision
 	{
-		public Collider collider;
-		public Rigidbody rigidbody;
 		public Transform transform;
 		public Vector3 impulse;
 		public ContactPoint[] contacts;
-		public GameObject gameObject => transform.gameObject;
 	}
 
 	public static class Physics
@@ -156,7 +152,7 @@ namespace UnityEngine
 				if (b.Hit(origin, d, out float t, out var n) && t <= best)
 				{
 					best = t;
-					hitInfo = new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c };
+					hitInfo = new RaycastHit { point = origin + d * t, normal = n, collider = c };
 				}
 			}
 			return hitInfo.collider != null;
@@ -211,8 +207,8 @@ namespace UnityEngine
 					var impulse = Respond(a, b, back, depth, normal);
 					if (touching.Contains(key)) continue;
 					var point = (a.box.Closest(b.box.c) + b.box.Closest(a.box.c)) / 2;
-					Notify(a.collider, "OnCollisionEnter", Hit(a, b, point, -normal, impulse));
-					Notify(b.collider, "OnCollisionEnter", Hit(b, a, point, normal, -impulse));
+					Notify(a.collider, "OnCollisionEnter", Hit(a, b, point, impulse));
+					Notify(b.collider, "OnCollisionEnter", Hit(b, a, point, -impulse));
 				}
 			foreach (var (a, b) in triggering)
 				if (!nowTriggering.Contains((a, b)) && a != null && b != null)
@@ -276,13 +272,11 @@ namespace UnityEngine
 			};
 		}
 
-		static Collision Hit(Part self, Part other, Vector3 point, Vector3 normal, Vector3 impulse) => new Collision
+		static Collision Hit(Part self, Part other, Vector3 point, Vector3 impulse) => new Collision
 		{
-			collider = other.collider,
-			rigidbody = other.body,
 			transform = other.body != null ? other.body.transform : other.collider.transform,
 			impulse = impulse,
-			contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self.collider, otherCollider = other.collider } }
+			contacts = new[] { new ContactPoint { point = point, thisCollider = self.collider } }
 		};
 
 		// Scripts on the collider's object hear of it, and those on its body's object.

@@ -90,7 +90,6 @@ namespace UnityEngine
 		readonly Dictionary<int, float> weights = new Dictionary<int, float>();
 
 		public void SetBlendShapeWeight(int index, float value) => weights[index] = value;
-		public float GetBlendShapeWeight(int index) => weights.TryGetValue(index, out var w) ? w : 0;
 	}
 
 	public class Mesh : Object
