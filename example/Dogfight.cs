@@ -283,7 +283,8 @@ public static class Dogfight
 		var menu = Object.FindObjectsOfType(typeof(InGameMenu)).Cast<InGameMenu>().FirstOrDefault();
 		var units = menu == null ? "" : string.Join(",", menu.GetComponentsInChildren<UI_Scale>().Where(u => u.transform.localScale.x != 0).Select(u => u.name));
 		int allies = GameObject.FindGameObjectsWithTag("Team_A").Count(g => g != p);
-		string health(GameObject g) => g == null ? "" : Make.Format($"{g.GetComponentsInChildren<Body>().FirstOrDefault()?.BodyHealth}/{g.GetComponentsInChildren<Body>().FirstOrDefault()?.EngineHealth}/{string.Join(",", g.GetComponentsInChildren<Wing>().Select(w => w.Health))}");
+		string health(GameObject g) => g != null && g.GetComponentsInChildren<Body>().FirstOrDefault() is Body b
+			? Make.Format($"{b.BodyHealth}/{b.EngineHealth}/{string.Join(",", g.GetComponentsInChildren<Wing>().Select(w => w.Health))}") : "";
 		return Make.Format($"mode {Settings.Mode} height {p.transform.position.y:F0} speed {sim.Speed.z:F1} RPM {sim.RPM:F0} throttle {sim.Throttle:F2} ignition {sim.Ignition} steering {sim.SteeringInput} bank {Signed(p.transform.eulerAngles.z):F0} pitch {-Signed(p.transform.eulerAngles.x):F0} health {health(p)} target {target?.name} {target?.tag} targetHealth {health(target)} enemies {GameObject.FindGameObjectsWithTag("Team_B").Length} wingmen {allies} DeadEnemies {GameManager.DeadEnemies} DeadWingmen {GameManager.DeadWingmen} Win {GameManager.Win} Lose {GameManager.Lose} Paused {GameManager.Paused} info \"{menu?.InfoText.text}\" units {units}");
 	}
 }

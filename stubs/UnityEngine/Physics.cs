@@ -148,7 +148,7 @@ namespace UnityEngine
 			float best = maxDistance;
 			foreach (var c in Colliders().Where(c => !c.isTrigger))
 			{
-				var b = Box.Of(c, Vector3.zero);
+				var b = Box.Of(c);
 				if (b.Hit(origin, d, out float t, out var n) && t <= best)
 				{
 					best = t;
@@ -183,7 +183,7 @@ namespace UnityEngine
 			{
 				var rb = c.attachedRigidbody;
 				bool moving = rb != null && !rb.isKinematic;
-				return new Part { collider = c, body = rb, moving = moving, step = moving ? rb.step : Vector3.zero, box = Box.Of(c, Vector3.zero) };
+				return new Part { collider = c, body = rb, moving = moving, step = moving ? rb.step : Vector3.zero, box = Box.Of(c) };
 			}).ToArray();
 			var nowTouching = new HashSet<(Collider, Collider)>();
 			var nowTriggering = new HashSet<(Collider, Collider)>();
@@ -297,14 +297,14 @@ namespace UnityEngine
 
 			public float radius => MathF.Sqrt(half[0] * half[0] + half[1] * half[1] + half[2] * half[2]);
 
-			public static Box Of(BoxCollider b, Vector3 offset)
+			public static Box Of(BoxCollider b)
 			{
 				var t = b.transform;
 				var r = t.rotation;
 				var s = t.lossyScale;
 				return new Box
 				{
-					c = t.TransformPoint(b.center) + offset,
+					c = t.TransformPoint(b.center),
 					axes = new[] { r * Vector3.right, r * Vector3.up, r * Vector3.forward },
 					half = new[] { Math.Abs(s.x * b.size.x) / 2, Math.Abs(s.y * b.size.y) / 2, Math.Abs(s.z * b.size.z) / 2 }
 				};
