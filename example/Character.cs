@@ -19,12 +19,17 @@ public static class Character
 		// The floor's top is at y 0. The slope's top face climbs from x 2 to the block's top at x 3.5,
 		// y 1.5, with the box half a unit under the middle of that face; the ledge is at x 6.5.
 		Solid("Floor", new Vector3(-24, -0.5f, 0), new Vector3(72, 1, 4));
-		var slope = Solid("Slope", new Vector3(2.75f, 0.75f, 0) + new Vector3(0.5f, -0.5f, 0) * Mathf.Sqrt(0.5f), new Vector3(1.5f * Mathf.Sqrt(2), 1, 4));
+		var slopeCentre = new Vector3(2.75f, 0.75f, 0) + new Vector3(0.5f, -0.5f, 0) * Mathf.Sqrt(0.5f);
+		var slope = Solid("Slope", slopeCentre, new Vector3(1.5f * Mathf.Sqrt(2), 1, 4));
 		slope.transform.eulerAngles = new Vector3(0, 0, 45);
 		Solid("Block", new Vector3(5, 0.75f, 0), new Vector3(3, 1.5f, 4));
 		// On the block's top, clear of a character standing on the floor under the ledge.
 		var edge = Make.Node("Edge", null, new Vector3(6, 2.45f, 0));
-		edge.With<BoxCollider>(c => (c.size, c.isTrigger) = (new Vector3(1, 1.5f, 4), true));
+		edge.With<BoxCollider>(c =>
+		{
+			c.size = new Vector3(1, 1.5f, 4);
+			c.isTrigger = true;
+		});
 		edge.With<Edge>();
 		Solid("Ladder", new Vector3(-3, 1.5f, 0), new Vector3(0.2f, 3, 1)).tag = "Climbable";
 
@@ -40,7 +45,12 @@ public static class Character
 		camera.With<CameraConstraint>(c => c.CamTarget = player.transform);
 		Make.Node("Follower").With<ParentConstraint>(p => p.CopyThat = player);
 
-		Make.Node("LightManager").With<LightManagement>(l => (l.MainCamera, l.GlobalFogDensity, l.GlobalFogColor) = (camera.transform, 10, Menu.Environment[5]));
+		Make.Node("LightManager").With<LightManagement>(l =>
+		{
+			l.MainCamera = camera.transform;
+			l.GlobalFogDensity = 10;
+			l.GlobalFogColor = Menu.Environment[5];
+		});
 		var toon = Make.Node("ToonProp", null, new Vector3(-8, 0.5f, 1));
 		toon.With<MeshRenderer>(r => r.sharedMaterial = Make.Material("Toon"));
 		toon.With<LightPortTEST>();
@@ -62,20 +72,34 @@ public static class Character
 		var g = Make.Node(name, null, new Vector3(x, Foot, 0));
 		g.transform.rotation = Quaternion.LookRotation(Vector3.right);
 		g.With<Rigidbody>();
-		g.With<BoxCollider>(c => (c.center, c.size, c.material) = (new Vector3(0, 0.8f - Foot, 0), new Vector3(0.4f, 1.6f, 0.4f), new PhysicMaterial { name = name }));
+		g.With<BoxCollider>(c =>
+		{
+			c.center = new Vector3(0, 0.8f - Foot, 0);
+			c.size = new Vector3(0.4f, 1.6f, 0.4f);
+			c.material = new PhysicMaterial { name = name };
+		});
 		g.With<Animator>();
 		return g;
 	}
 
-	public static string Status() => string.Join("; ", new[] { "Player", "TestPlayer" }.Select(GameObject.Find).Where(g => g != null).Select(Describe));
+	public static string Status() =>
+		string.Join("; ", new[] { "Player", "TestPlayer" }.Select(GameObject.Find).Where(g => g != null)
+			.Select(Describe));
 
 	/// <summary>Position, facing and the set flags, then the animator's set bools, Rise and speed.</summary>
 	static string Describe(GameObject g)
 	{
-		var (p, t, a, at) = (g.GetComponent<PlayerMovement>(), g.GetComponent<ContollerTest>(), g.GetComponent<Animator>(), g.transform.position);
-		string Set(params (string, bool)[] flags) => string.Concat(flags.Where(f => f.Item2).Select(f => " " + f.Item1));
-		string state = Set(("grounded", p ? p.grounded : t.grounded), ("climbing", p ? p.climbing : t.climbing), ("atEdge", p && p.atEdge));
+		var p = g.GetComponent<PlayerMovement>();
+		var t = g.GetComponent<ContollerTest>();
+		var a = g.GetComponent<Animator>();
+		var at = g.transform.position;
+		string Set(params (string, bool)[] flags) =>
+			string.Concat(flags.Where(f => f.Item2).Select(f => " " + f.Item1));
+		string state = Set(("grounded", p ? p.grounded : t.grounded), ("climbing", p ? p.climbing : t.climbing),
+			("atEdge", p && p.atEdge));
 		string anim = Set(new[] { "Run", "Jump", "Climb", "AtEdge" }.Select(b => (b, a.GetBool(b))).ToArray());
-		return Make.Format($"{g.name} ({at.x:F2}, {at.y:F2}) {(g.transform.forward.x < 0 ? "left" : "right")}{state}, animator{anim} Rise {a.GetFloat("Rise"):F2} speed {a.speed:F2}");
+		string facing = g.transform.forward.x < 0 ? "left" : "right";
+		return Make.Format($"{g.name} ({at.x:F2}, {at.y:F2}) {facing}{state}, ")
+			+ Make.Format($"animator{anim} Rise {a.GetFloat("Rise"):F2} speed {a.speed:F2}");
 	}
 }

@@ -41,6 +41,11 @@ public class Host
 			case "touch": Input.touchCount = int.Parse(rest); return null;
 			case "mouse": Input.SetButton("mouse 0", rest == "1"); return null;
 			case "joystick": Input.PlugJoystick(rest); return null;
+			case "gyro":
+				Input.gyro.rotationRateUnbiased = new Vector3(Number(1), Number(2), Number(3));
+				SystemInfo.supportsGyroscope = true;
+				return null;
+			case "tilt": Input.acceleration = new Vector3(Number(1), Number(2), Number(3)); return null;
 		}
 		Load();
 		switch (words[0])
@@ -138,7 +143,8 @@ static class Make
 
 	public static Material Material(string name) => new Material(Shader.Find("Standard")) { name = name };
 
-	public static Mesh Mesh(params Vector3[] points) => new Mesh { vertices = points, normals = points.Select(p => Vector3.up).ToArray() };
+	public static Mesh Mesh(params Vector3[] points) =>
+		new Mesh { vertices = points, normals = points.Select(p => Vector3.up).ToArray() };
 
 	public static string Format(FormattableString s) => FormattableString.Invariant(s);
 }

@@ -6,7 +6,8 @@ using UnityEngine.UI;
 
 public static class Menu
 {
-	/// <summary>Two teams of five paints, each paint two colours (PaintIndex offsets 0 and 1): allied 0-9, central 10-19.</summary>
+	/// <summary>Two teams of five paints, each paint two colours (PaintIndex offsets 0 and 1): allied
+	/// 0-9, central 10-19.</summary>
 	public static readonly Color[] Paints = new float[,]
 	{
 		{ .55f, .5f, .3f }, { .8f, .75f, .6f }, { .4f, .45f, .3f }, { .85f, .85f, .8f }, { .6f, .6f, .6f },
@@ -37,12 +38,40 @@ public static class Menu
 		menu.PaintColors = Paints;
 		menu.EnvironmentColors = Environment;
 		menu.Master = new AudioMixer { name = "Master" };
-		foreach (var f in typeof(MenuManager).GetFields().Where(f => f.FieldType == typeof(Slider) || f.FieldType == typeof(Toggle)))
+		var controls = typeof(MenuManager).GetFields()
+			.Where(f => f.FieldType == typeof(Slider) || f.FieldType == typeof(Toggle));
+		foreach (var f in controls)
 			f.SetValue(menu, Make.Node(f.Name).AddComponent(f.FieldType));
+		// Counts are whole, with at least one enemy; heights and distances count hundreds of metres,
+		// the day time tenths of the way to dusk; the volumes are percentages.
+		Range(1, 50, menu.SopwithPlayerHeight, menu.FokkerPlayerHeight);
+		Range(1, 50, menu.SopwithEnemyHeight, menu.FokkerEnemyHeight);
+		Range(0, 5, menu.SopwithWingmanNumber, menu.FokkerWingmanNumber);
+		Range(1, 5, menu.SopwithEnemyNumber, menu.FokkerEnemyNumber);
+		Range(1, 10, menu.SopwithEnemyDistance, menu.FokkerEnemyDistance);
+		Range(0, 10, menu.DayTime, menu.AI);
+		Range(0, 24, menu.Clouds);
+		foreach (var volume in new[] { menu.SFX, menu.Music }) volume.maxValue = 100;
 
-		Make.Node("Sopwith").Wire(menu.SopwithLoadSettings);
-		Make.Node("Fokker").Wire(menu.FokkerLoadSettings);
-		var paints = new[] { menu.SColor1, menu.SColor2, menu.SColor3, menu.SColor4, menu.SColor5, menu.FColor1, menu.FColor2, menu.FColor3, menu.FColor4, menu.FColor5 };
+		// Choosing a plane loads its settings and opens its page, which holds Start.
+		var page = Make.Node("PlanePage");
+		Make.Node("Start", page.transform).Wire(settings.StartGame);
+		page.SetActive(false);
+		Make.Node("Sopwith").Wire(() =>
+		{
+			menu.SopwithLoadSettings();
+			page.SetActive(true);
+		});
+		Make.Node("Fokker").Wire(() =>
+		{
+			menu.FokkerLoadSettings();
+			page.SetActive(true);
+		});
+		var paints = new[]
+		{
+			menu.SColor1, menu.SColor2, menu.SColor3, menu.SColor4, menu.SColor5,
+			menu.FColor1, menu.FColor2, menu.FColor3, menu.FColor4, menu.FColor5
+		};
 		for (int i = 0; i < paints.Length; i++)
 		{
 			int paint = 2 * i;
@@ -61,7 +90,6 @@ public static class Menu
 		menu.InvertPitch.gameObject.Wire(menu.SetInvertPitch);
 		menu.Tilt2Steer.gameObject.Wire(() => menu.SetTilt2Steer(menu.Tilt2Steer.isOn));
 		menu.OptionsLowDetails.gameObject.Wire(() => menu.SetGraphics(menu.OptionsLowDetails.isOn ? 1 : 0));
-		Make.Node("Start").Wire(settings.StartGame);
 		Make.Node("Quit").Wire(settings.EndGame);
 
 		var padName = Make.Node("GamepadName").With<Text>();
@@ -69,14 +97,24 @@ public static class Menu
 		Make.Node("GamepadControls").With<GamepadDependent>(d => d.ActiveOnGamepad = true);
 		Make.Node("TouchControls").With<GamepadDependent>(d => d.ActiveOnGamepad = false);
 		var tiltHint = Make.Node("TiltHint");
-		menu.Tilt2Steer.gameObject.With<ToggleActive>(t => (t.ToggleSelection, t.Target) = (menu.Tilt2Steer, tiltHint));
-		menu.MirrorUI.gameObject.With<ToggleScale>(t => (t.ToggleMirror, t.Targets) = (menu.MirrorUI, new[] { Make.Node("ControlsPreview").transform }));
+		menu.Tilt2Steer.gameObject.With<ToggleActive>(t =>
+		{
+			t.ToggleSelection = menu.Tilt2Steer;
+			t.Target = tiltHint;
+		});
+		var preview = Make.Node("ControlsPreview").transform;
+		menu.MirrorUI.gameObject.With<ToggleScale>(t =>
+		{
+			t.ToggleMirror = menu.MirrorUI;
+			t.Targets = new[] { preview };
+		});
 
 		var plane = Make.Node("DisplayPlane");
 		plane.With<MeshRenderer>(r => r.sharedMaterial = Make.Material("Sopwith"));
 		plane.With<BoxCollider>(c => c.size = new Vector3(8, 2, 6));
 		plane.With<Turntable>();
-		plane.With<SwitchTexture>(s => s.myTextures = Enumerable.Range(0, 8).Select(i => new Texture { name = "Skin" + i }).ToArray());
+		var skins = Enumerable.Range(0, 8).Select(i => new Texture { name = "Skin" + i }).ToArray();
+		plane.With<SwitchTexture>(s => s.myTextures = skins);
 		Make.Node("MethodTester").With<MethodTester>(m =>
 		{
 			m.TriggerKey = "g";
@@ -85,11 +123,29 @@ public static class Menu
 		});
 	}
 
+	static void Range(float min, float max, params Slider[] sliders)
+	{
+		foreach (var slider in sliders)
+		{
+			slider.minValue = min;
+			slider.maxValue = max;
+			slider.wholeNumbers = true;
+		}
+	}
+
 	public static string Status()
 	{
 		var mixer = GameObject.Find("MenuManager").GetComponent<MenuManager>().Master;
 		mixer.GetFloat("SFXVol", out float sfx);
 		mixer.GetFloat("MusicVol", out float music);
-		return Make.Format($"plane {Settings.PlayerPlane} paint {Settings.PlayerPaint} height {Settings.PlayerHeight} wingmen {Settings.WingmanNumber} ({Settings.WingmanPlaneA}/{Settings.WingmanPlaneB}) enemies {Settings.EnemyNumber} ({Settings.EnemyPlaneA}/{Settings.EnemyPlaneB}) enemyHeight {Settings.EnemyHeight} enemyDistance {Settings.EnemyDistance} VR {Settings.SetVR} gamepad {Settings.GamePad} mirror {Settings.MirrorUI} invertPitch {Settings.InvertPitch} tilt {Settings.Tilt2Steer} graphics {Settings.Graphics} daytime {Settings.DayTime} clouds {Settings.Clouds} AI {Settings.AI} SFX {Settings.SFX} music {Settings.Music} mode {Settings.Mode} SFXVol {sfx} MusicVol {music}");
+		return Make.Format($"plane {Settings.PlayerPlane} paint {Settings.PlayerPaint} height {Settings.PlayerHeight} ")
+			+ Make.Format($"wingmen {Settings.WingmanNumber} ({Settings.WingmanPlaneA}/{Settings.WingmanPlaneB}) ")
+			+ Make.Format($"enemies {Settings.EnemyNumber} ({Settings.EnemyPlaneA}/{Settings.EnemyPlaneB}) ")
+			+ Make.Format($"enemyHeight {Settings.EnemyHeight} enemyDistance {Settings.EnemyDistance} ")
+			+ Make.Format($"VR {Settings.SetVR} gamepad {Settings.GamePad} mirror {Settings.MirrorUI} ")
+			+ Make.Format($"invertPitch {Settings.InvertPitch} tilt {Settings.Tilt2Steer} ")
+			+ Make.Format($"graphics {Settings.Graphics} ")
+			+ Make.Format($"daytime {Settings.DayTime} clouds {Settings.Clouds} AI {Settings.AI} SFX {Settings.SFX} ")
+			+ Make.Format($"music {Settings.Music} mode {Settings.Mode} SFXVol {sfx} MusicVol {music}");
 	}
 }

@@ -35,7 +35,9 @@ public class InGameMenu : MonoBehaviour
 
 	void Start () 
 	{
-		// In VR the game starts paused behind a ready prompt until any key is pressed in Update.
+		// In VR the game starts paused behind a ready prompt until any key is pressed in Update;
+		// elsewhere it starts ready.
+		ready = !Settings.SetVR;
 		if(Settings.SetVR)
 		{
 			GameManager.Pause();

@@ -148,6 +148,7 @@ public class PlayerMovement : MonoBehaviour {
 		// Pressing away from the ladder pushes off at 1 sideways and v*jumpPower upward.
 		if (h == -direction && climbing) {
 			playerRigidbody.velocity = new Vector3(h, v * jumpPower, 0);				//Jump off the ladder
+			climbing = false;
 		}
 	}
 

@@ -53,10 +53,13 @@ public class CharacterTests
 		host.Run("axis Vertical -1", "run 20");
 		Assert.True(At("Player").y < high - 0.2f && Player.climbing);
 
-		host.Run("axis Vertical 1", "axis Horizontal 1", "run 3");
+		// Pressing away with up held leaps off the ladder.
+		host.Run("axis Vertical 1", "run 10");
+		float pushOff = At("Player").y;
+		host.Run("axis Horizontal 1", "run 20");
 		Assert.False(Player.climbing);
-		Assert.True(Anim("Player").GetBool("Jump"));
-		host.Run("axis Vertical 0", "run 40");
+		Assert.True(At("Player").y > pushOff + 0.5f && Anim("Player").GetBool("Jump"));
+		host.Run("axis Vertical 0", "axis Horizontal 0", "run 60");
 		Assert.True(Player.grounded && FacesRight("Player") && At("Player").x > -2.5f);
 		Assert.Equal("", Play.Log.ToString());
 	}

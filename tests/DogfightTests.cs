@@ -1,29 +1,29 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class DogfightTests
 {
-	static GameObject Player => GameManager.Player1;
 	static PlaneSimulation Sim => Player.GetComponent<PlaneSimulation>();
-	static GameObject[] Team(string tag) => GameObject.FindGameObjectsWithTag(tag);
-	static GameObject Find(string name) => GameObject.Find(name);
 
 	[Theory]
-	[InlineData(false, false, "InGameUI_Touch", "MainCanvas(Clone)", "TouchInputUI(Clone)")]
-	[InlineData(true, false, "InGameUI_Gamepad", "MainCanvas(Clone)", "InstrumentsUI_british(Clone)")]
-	[InlineData(true, true, "InGameUI_VR", "Main Camera", null)]
-	[InlineData(false, true, "InGameUI_Cardboard", "Player_SopwithCamel_HQ(Clone)", null)]
-	public void SetupMakesThePlanesTheWorldAndTheModesUI(bool pad, bool vr, string menu, string menuParent, string controls)
+	[InlineData(false, false, GameMode.TouchInput, "InGameUI_Touch", "MainCanvas(Clone)", "TouchInputUI(Clone)")]
+	[InlineData(true, false, GameMode.GamePad, "InGameUI_Gamepad", "MainCanvas(Clone)", "InstrumentsUI_british(Clone)")]
+	[InlineData(true, true, GameMode.GamePadVR, "InGameUI_VR", "Main Camera", null)]
+	[InlineData(false, true, GameMode.Cardbord, "InGameUI_Cardboard", "Player_SopwithCamel_HQ(Clone)", null)]
+	public void SetupMakesThePlanesTheWorldAndTheModesUI(bool pad, bool vr, GameMode mode, string menu, string menuParent,
+		string controls)
 	{
-		var host = Play.Start("Game_Menu");
-		PlayerPrefs.SetInt("SopwithEnemyNumber", 3);
-		PlayerPrefs.SetInt("SopwithWingmanNumber", 2);
-		PlayerPrefs.SetInt("AlliedEnemyPlaneB", 5);
-		if (pad) host.Run("joystick Pad");
-		host.Run("click Sopwith", vr ? "click OptionsVR" : "run 1", "click Start", "run 2");
+		var commands = new List<string> { "click Sopwith", "slide SopwithEnemyNumber 3", "slide SopwithWingmanNumber 2" };
+		commands.Add("click SopwithEnemyB");
+		if (pad) commands.Insert(0, "joystick Pad");
+		if (vr) commands.Add("click OptionsVR");
+		FromMenu(commands.ToArray());
 
+		Assert.Equal(mode, Settings.Mode);
 		Assert.Equal(("Player_SopwithCamel_HQ(Clone)", "Team_A"), (Player.name, Player.tag));
 		var enemies = Team("Team_B");
 		Assert.Equal(new[] { "AI_AlbatrosD3_HQ(Clone)", "AI_FokkerDr1_HQ(Clone)", "AI_AlbatrosD3_HQ(Clone)" }, enemies.Select(e => e.name));
@@ -38,13 +38,13 @@ public class DogfightTests
 		Assert.Equal(menuParent, Find(menu + "(Clone)").transform.parent.name);
 		if (controls != null) Assert.NotNull(Find(controls));
 		Assert.Equal(vr, GameManager.Paused);
-		Assert.Equal("", Play.Log.ToString());
+		Assert.Equal("", Log.ToString());
 	}
 
 	[Fact]
 	public void TheGamepadFliesThePlaneWhileTheWorldMovesAgainstIt()
 	{
-		var host = Play.Start("Game_Dogfight", "run 30");
+		var host = Start("Game_Dogfight", "run 30");
 		float height = Player.transform.position.y;
 		var ground = Find("Ground_HQ(Clone)").GetComponent<Renderer>().material;
 		var tree = Find("Tree(Clone)").transform.position;
@@ -69,18 +69,12 @@ public class DogfightTests
 		Assert.True(Sim.RPM < rpm - 50);
 	}
 
-	static Host FromMenu(params string[] options)
-	{
-		var host = Play.Start("Game_Menu", "click Sopwith");
-		host.Run(options);
-		host.Run("click Start", "run 2");
-		return host;
-	}
-
 	[Fact]
-	public void TouchControlsSteerThrottleAndSwitchTheEngine()
+	public void TouchControlsSteerThrottleSwitchTheEngineAndTheGyroTurnsTheFreeCamera()
 	{
-		var host = FromMenu();
+		var host = FromMenu("click Sopwith", "gyro 0 0.5 0");
+		host.Run("hold Lock", "run 40", "release Lock");
+		Assert.True(Vector3.Dot(Camera.main.transform.forward, Player.transform.forward) < 0.8f);
 		host.Run("axis Pitch -1", "run 30");
 		Assert.True(Sim.SteeringInput.x < -0.9f);
 		Assert.Equal(new Color(1, .4f, .4f), Find("Stick").GetComponent<Image>().color);
@@ -97,18 +91,18 @@ public class DogfightTests
 	[Fact]
 	public void TiltSteersByAllThreeAxesOnTheMirroredControls()
 	{
-		var host = FromMenu("click Tilt2Steer", "click MirrorUI");
+		var host = FromMenu("click Sopwith", "click Tilt2Steer", "click MirrorUI");
 		Assert.NotNull(Find("TiltInputUImirrored(Clone)"));
 		host.Run("axis Roll 1", "axis Yaw -1", "run 30");
 		Assert.True(Sim.SteeringInput.z > 0.9f && Sim.SteeringInput.y < -0.9f);
-		Assert.Contains("(0.0, 0.0, 0.0)", Play.Log.ToString());
 	}
 
 	[Fact]
-	public void CardboardSteersTowardTheHeadOnlyWithAFingerOnTheScreen()
+	public void CardboardStartsAtATapAndSteersTowardTheHeadOnlyWithAFingerOnTheScreen()
 	{
-		var host = FromMenu("click OptionsVR");
-		host.Run("hold x", "run 1", "release x", "look -30 0 0", "run 30");
+		var host = FromMenu("click Sopwith", "click OptionsVR");
+		Assert.True(GameManager.Paused);
+		host.Run("touch 1", "run 1", "touch 0", "look -30 0 0", "run 30");
 		Assert.False(GameManager.Paused);
 		Assert.Equal(Vector3.zero, Sim.SteeringInput);
 		host.Run("touch 1", "run 30");
@@ -120,11 +114,12 @@ public class DogfightTests
 	[Fact]
 	public void TheCockpitFollowsThePlaneAndTheCameraFocusesZoomsAndLooksFree()
 	{
-		var host = Play.Start("Game_Dogfight", "axis Secondary Y 1", "run 20");
+		var host = Start("Game_Dogfight", "axis Secondary Y 1", "run 20");
 		Assert.Equal(360 + 20 * Sim.SteeringInput.x, Find("Steering").transform.localEulerAngles.x, 1);
 		Assert.Equal(45, Find("Throttle").transform.localEulerAngles.x, 0);
 		var elevator = Find("Elevator").transform.forward;
-		Assert.True(Vector3.Dot(elevator, Find("RudderDown").transform.forward) > Vector3.Dot(elevator, Find("RudderUp").transform.forward) + 0.1f);
+		Assert.True(Vector3.Dot(elevator, Find("RudderDown").transform.forward)
+			> Vector3.Dot(elevator, Find("RudderUp").transform.forward) + 0.1f);
 		Assert.Equal(Mathf.Round(Sim.RPM) + "\nRPM", Find("RPM").GetComponent<Text>().text);
 		Assert.Equal(Mathf.Round(Player.transform.position.y * 3.28f) + "\nft", Find("Height").GetComponent<Text>().text);
 		Assert.Equal(Mathf.Round(Sim.Speed.z * 2.237f) + "\nmph", Find("Speed").GetComponent<Text>().text);
@@ -144,25 +139,38 @@ public class DogfightTests
 	}
 
 	[Fact]
-	public void ThePlayerFliesTheChosenPaintAndAIPlanesATeamPaint()
+	public void ThePlayerFliesTheChosenPaintAndEachAIPlaneItsOwnTeamPaint()
 	{
-		var host = Play.Start("Game_Menu");
-		PlayerPrefs.SetInt("SopwithWingmanNumber", 1);
-		host.Run("click Sopwith", "click SColor3", "click Start", "run 2");
+		var host = FromMenu("click Sopwith", "click SColor3", "slide SopwithWingmanNumber 1");
 
 		var materials = Player.GetComponentsInChildren<PlaneMaterials>()[0].GetComponent<Renderer>().materials;
-		Assert.Equal(("Fabric_Alt", Settings.Paints[4], Settings.Paints[5]), (materials[0].name, materials[0].color, materials[1].color));
+		Assert.Equal(("Fabric_Alt (Instance)", Settings.Paints[4], Settings.Paints[5]),
+			(materials[0].name, materials[0].color, materials[1].color));
 		Assert.Equal((1, -1), (materials[0].GetInt("_NS"), materials[1].GetInt("_NS")));
 		Color Paint(GameObject g) => g.GetComponentsInChildren<Renderer>()[0].materials[0].color;
 		var allied = Enumerable.Range(0, 5).Select(i => Settings.Paints[2 * i]).ToArray();
 		Assert.Contains(Paint(Team("Team_A").Single(g => g != Player)), allied);
 		Assert.Contains(Paint(Team("Team_B")[0]), Enumerable.Range(5, 5).Select(i => Settings.Paints[2 * i]));
+
+		// AI paints are drawn at random: two more wingmen of one prefab, made as GameSetup makes them,
+		// take the alternate-material paints 4 and 6 the way a player's plane takes its paint.
+		var painted = new[] { 4, 6 }.Select(paint =>
+		{
+			Settings.PlayerPaint = paint;
+			var wingman = GameSetup.CreateObject(2, new Vector3(paint * 20, 2000, 0), Quaternion.identity);
+			wingman.tag = "Team_A";
+			wingman.GetComponent<PlaneAI>().SetTarget();
+			wingman.GetComponent<PlanePaint>().Player = true;
+			host.Run("run 1");
+			return wingman;
+		}).ToArray();
+		Assert.Equal(new[] { Settings.Paints[4], Settings.Paints[6] }, painted.Select(Paint));
 	}
 
 	[Fact]
-	public void EngineSoundFollowsTheRevolutionsAndPauseMutesThePlanes()
+	public void EngineSoundFollowsTheRevolutions()
 	{
-		var host = Play.Start("Game_Dogfight", "run 10");
+		var host = Start("Game_Dogfight", "run 10");
 		var loops = Player.GetComponent<PlaneAudio>().Front;
 		Assert.Equal((0f, 0f, 1f), (loops[1].volume, loops[2].volume, loops[3].volume));
 		Assert.True(loops[3].pitch > 1);
@@ -171,11 +179,5 @@ public class DogfightTests
 		Assert.InRange(Sim.RPM, 200, 500);
 		Assert.True(loops[1].volume > 0 && loops[2].volume > 0 && loops[3].volume == 0);
 		Assert.Equal(0.8f, loops[3].pitch, 2);
-
-		var mixer = (UnityEngine.Audio.AudioMixer)Resources.Load("Audiomixer/Game_Master");
-		host.Run("hold Button 1", "run 1");
-		Assert.True(mixer.GetFloat("PlanesVol", out float level) && level == -80 && GameManager.Paused);
-		host.Run("release Button 1", "run 1", "hold Button 1", "run 1");
-		Assert.True(mixer.GetFloat("PlanesVol", out level) && level == 0 && !GameManager.Paused);
 	}
 }

@@ -2,28 +2,22 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 public class FightTests
 {
-	static GameObject Player => GameManager.Player1;
-	static GameObject[] Team(string tag) => GameObject.FindGameObjectsWithTag(tag);
-	static GameObject Find(string name) => GameObject.Find(name);
-	static GameObject[] Flying(GameObject plane) => plane.GetComponentsInChildren<Gun>()[0].Bullets.Where(b => b.transform.parent == null).ToArray();
-	static string Units => string.Join(",", Object.FindObjectsOfType(typeof(UI_Scale)).Cast<UI_Scale>().Where(u => u.transform.localScale.x > 0).Select(u => u.name));
+	static GameObject[] Flying(GameObject plane) =>
+		plane.GetComponentsInChildren<Gun>()[0].Bullets.Where(b => b.transform.parent == null).ToArray();
+	static string Units => string.Join(",", Object.FindObjectsOfType(typeof(UI_Scale)).Cast<UI_Scale>()
+		.Where(u => u.transform.localScale.x > 0).Select(u => u.name));
 	static string Info => Object.FindObjectsOfType(typeof(InGameMenu)).Cast<InGameMenu>().Single().InfoText.text;
 
-	static Host Fight(int enemies = 1, int wingmen = 0, int height = 20, int enemyHeight = 20)
-	{
-		var host = Play.Start("Game_Menu");
-		PlayerPrefs.SetInt("SopwithEnemyNumber", enemies);
-		PlayerPrefs.SetInt("SopwithWingmanNumber", wingmen);
-		PlayerPrefs.SetInt("SopwithPlayerHeight", height);
-		PlayerPrefs.SetInt("SopwithEnemyHeight", enemyHeight);
-		host.Run("joystick Pad", "click Sopwith", "click Start", "run 2");
-		return host;
-	}
+	/// <summary>A gamepad game in the Sopwith, with these settings.</summary>
+	static Host Fight(params string[] settings) =>
+		FromMenu(new[] { "joystick Pad", "click Sopwith" }.Concat(settings).ToArray());
 
-	// The first enemy flies ahead of the player the same way, gun to tail, with its pilot out.
+	// The first enemy flies ahead of the player the same way, gun to tail, with its pilot out: an AI
+	// pilot turns away, so no run of input alone keeps it in the sights until it is down.
 	static GameObject EnemyAhead(float distance)
 	{
 		var enemy = Team("Team_B")[0];
@@ -44,10 +38,12 @@ public class FightTests
 		Assert.True(done());
 	}
 
+	static void Press(Host host, string button) => host.Run("hold " + button, "run 1", "release " + button, "run 1");
+
 	[Fact]
 	public void GunsFirePooledBulletsThatFlyStretchAndComeBack()
 	{
-		var host = Play.Start("Game_Dogfight", "hold Button 8", "run 30");
+		var host = Start("Game_Dogfight", "hold Button 8", "run 30");
 		var flying = Flying(Player);
 		Assert.InRange(flying.Length, 4, 6);
 		Assert.All(flying, b => Assert.True(b.transform.localScale.z > 10 && b.GetComponent<BoxCollider>().enabled));
@@ -61,27 +57,26 @@ public class FightTests
 		Assert.Equal((0f, 0f), (Find("Gunfire").transform.localScale.x, Find("GunHandle_R").transform.localEulerAngles.x));
 	}
 
-	[Theory]
-	[InlineData("run 1", "hold Fire")]
-	[InlineData("click OptionsVR", "hold x")]
-	public void TheTouchFireButtonOrTheCardboardAutofireShoots(string option, string fire)
+	[Fact]
+	public void TheCardboardAutofireShootsAtTheTargetOnceItIsNearAhead()
 	{
-		var host = Play.Start("Game_Menu", "click Sopwith", option, "click Start", "run 2", fire, "run 1");
-		EnemyAhead(150);
+		var host = FromMenu("click Sopwith", "click OptionsVR");
+		host.Run("hold x", "run 1");
 		Assert.Empty(Flying(Player));
-		host.Run("run 20");
+		host.Run("run 60");
 		Assert.NotEmpty(Flying(Player));
 	}
 
 	[Fact]
-	public void BulletHitsCostHealthUntilTheBodyExplodesAndTheDownedEnemyScores()
+	public void BulletHitsCostHealthUntilTheBodyExplodesEachDownedEnemyScoresAndTheLastWinsTheWave()
 	{
-		var host = Fight(enemies: 2);
+		var host = Fight("slide SopwithEnemyNumber 2");
 		var enemy = EnemyAhead(60);
 		var body = enemy.GetComponentsInChildren<Body>()[0];
 		host.Run("hold Button 8");
 		RunUntil(host, () => body.BodyHealth < 5);
-		Assert.Contains(Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>(), s => s.name == "One shot audio" && Audio.SoundLibrary.Skip(10).Take(5).Contains(s.clip));
+		var sounds = Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>();
+		Assert.Contains(sounds, s => s.name == "One shot audio" && Audio.SoundLibrary.Skip(10).Take(5).Contains(s.clip));
 		RunUntil(host, () => enemy.tag == "Trash", () => EnemyAhead(60));
 
 		Assert.Equal((1, "1 OF 2 ENEMIES", "Info"), (GameManager.DeadEnemies, Info, Units));
@@ -89,23 +84,37 @@ public class FightTests
 		Assert.True(enemy.GetComponentsInChildren<ParticleSystem>().All(p => p.isPlaying));
 		Assert.Equal(Audio.SoundLibrary[22], enemy.GetComponent<PlaneAudio>().Front[0].clip);
 		Assert.Equal(0, enemy.GetComponent<PlaneSimulation>().Ignition);
+		Assert.Equal(Team("Team_B").Single(), Find("Marker").GetComponent<TargetEnemy>().Target);
 		host.Run("release Button 8", "run 200");
 		Assert.Equal("", Units);
 		Assert.False(GameManager.Win);
+
+		host.Run("hold Button 8");
+		RunUntil(host, () => GameManager.Win, () => EnemyAhead(60));
+		Assert.Equal((2, true, "ALL ENEMIES", "Exit,NextWave,Info"), (GameManager.DeadEnemies, GameManager.Paused, Info, Units));
+		host.Run("release Button 8");
+		Press(host, "Button 1");
+		Assert.True(enemy == null && !GameManager.Win && !GameManager.Paused);
+		var next = Team("Team_B");
+		Assert.Equal(2, next.Length);
+		Assert.Contains(Find("Marker").GetComponent<TargetEnemy>().Target, next);
+		Assert.All(next, e => Assert.Equal(Player, e.GetComponent<PlaneAI>().Target));
+		Assert.Equal("", Units);
 	}
 
 	[Fact]
-	public void AWingOrTheGearAtZeroBreaksOffAndThePlaneLosesItsArea()
+	public void AWingOrTheGearAtZeroBreaksOffLandsOnTheGroundAndThePlaneLosesItsArea()
 	{
-		var host = Play.Start("Game_Dogfight", "run 1");
+		var host = Fight("slide SopwithPlayerHeight 1");
 		var sim = Player.GetComponent<PlaneSimulation>();
 		float area = sim.WingArea, mass = Player.GetComponent<Rigidbody>().mass;
-		var wing = Find("Wing_R0").GetComponent<Wing>();
-		var gear = Find("Gear").GetComponent<Gear>();
-		wing.Health = gear.Health = 0;
+		// Set directly: no short run of input breaks a part off in the air.
+		Find("Wing_R0").GetComponent<Wing>().Health = 0;
+		Find("Gear").GetComponent<Gear>().Health = 0;
 		host.Run("run 1");
 
-		foreach (var part in new[] { Find("Wing_R0"), Find("Gear") })
+		var parts = new[] { Find("Wing_R0"), Find("Gear") };
+		foreach (var part in parts)
 		{
 			Assert.Equal(("Trash", 8), (part.tag, part.layer));
 			Assert.Null(part.transform.parent);
@@ -116,17 +125,21 @@ public class FightTests
 		Assert.Equal(mass - sim.WingWeight, Player.GetComponent<Rigidbody>().mass, 3);
 		Assert.Equal(Find("Wing_R0").transform, Find("Cables_R").transform.parent);
 		Assert.True(Find("Wing_R0").GetComponent<Rigidbody>().velocity.magnitude > 40);
+
+		host.Run("run 420");
+		Assert.False(GameManager.Lose);
+		Assert.All(parts, p => Assert.InRange(p.transform.position.y, 0, 3));
 	}
 
 	[Fact]
 	public void AIPilotsTakeTheNearestOpponentClimbAimFireAndTakeTheNextWhenTheirsIsDown()
 	{
-		var host = Fight(wingmen: 1, height: 3, enemyHeight: 2);
+		var host = Fight("slide SopwithWingmanNumber 1", "slide SopwithPlayerHeight 3", "slide SopwithEnemyHeight 2");
 		var enemy = Team("Team_B")[0];
 		var ai = enemy.GetComponent<PlaneAI>();
-		var nearest = Team("Team_A").OrderBy(a => Vector3.Distance(a.transform.position, enemy.transform.position)).First();
-		Assert.Equal(nearest, ai.Target);
-		Assert.Equal(enemy, Team("Team_A").Single(g => g != Player).GetComponent<PlaneAI>().Target);
+		var wingman = Team("Team_A").Single(g => g != Player);
+		Assert.Equal(Player, ai.Target);
+		Assert.Equal(enemy, wingman.GetComponent<PlaneAI>().Target);
 
 		float low = enemy.transform.position.y;
 		host.Run("run 120");
@@ -136,17 +149,16 @@ public class FightTests
 		Assert.True(Vector3.Distance(enemy.transform.position, ai.Target.transform.position) < ai.AttackRange);
 		Assert.True(Vector3.Dot(enemy.transform.forward, (ai.Target.transform.position - enemy.transform.position).normalized) > 0.9f);
 
-		var first = ai.Target;
-		first.tag = "Trash";
+		host.Run("axis Secondary Y -1", "run 60", "axis Secondary Y 0");
+		RunUntil(host, () => GameManager.Lose);
 		host.Run("run 1");
-		Assert.NotEqual(first, ai.Target);
-		Assert.Equal("Team_A", ai.Target.tag);
+		Assert.Equal(wingman, ai.Target);
 	}
 
 	[Fact]
-	public void TheMarkerLocksTheNearestEnemyZapsThroughThemAndReplacesADownedOne()
+	public void TheMarkerLocksTheNearestEnemyAndZapsThroughThem()
 	{
-		var host = Fight(enemies: 3);
+		var host = Fight("slide SopwithEnemyNumber 3");
 		var marker = Find("Marker");
 		var enemies = Team("Team_B");
 		GameObject Target() => marker.GetComponent<TargetEnemy>().Target;
@@ -157,22 +169,19 @@ public class FightTests
 		Assert.Equal(enemies[1], Target());
 		host.Run("hold Button 4", "run 1", "release Button 4", "run 1", "hold Button 4", "run 1", "release Button 4", "run 1");
 		Assert.Equal(enemies[2], Target());
-
-		enemies[2].tag = "Trash";
-		host.Run("run 1");
-		Assert.Equal(enemies[0], Target());
 	}
 
-	static void Press(Host host, string button) => host.Run("hold " + button, "run 1", "release " + button, "run 1");
-
 	[Fact]
-	public void PauseTogglesAndWhilePausedIgnitionGoesToTheMenuAndZapRestarts()
+	public void PauseTogglesMutesThePlanesAndWhilePausedIgnitionGoesToTheMenuAndZapRestarts()
 	{
 		var host = Fight();
+		var mixer = (UnityEngine.Audio.AudioMixer)Resources.Load("Audiomixer/Game_Master");
 		Press(host, "Button 1");
 		Assert.Equal((true, 0f, "Pause,Exit"), (GameManager.Paused, Time.timeScale, Units));
+		Assert.True(mixer.GetFloat("PlanesVol", out float level) && level == -80);
 		Press(host, "Button 1");
 		Assert.Equal((false, 1f, ""), (GameManager.Paused, Time.timeScale, Units));
+		Assert.True(mixer.GetFloat("PlanesVol", out level) && level == 0);
 
 		var player = Player;
 		Press(host, "Button 1");
@@ -185,30 +194,15 @@ public class FightTests
 	}
 
 	[Fact]
-	public void ShootingDownEveryEnemyWinsAndPauseThenStartsTheNextWave()
+	public void CrashingIntoTheGroundLosesTheDownedPlaneStopsFlyingAndIgnitionGoesToTheMenu()
 	{
-		var host = Fight();
-		var enemy = EnemyAhead(60);
-		host.Run("hold Button 8");
-		RunUntil(host, () => GameManager.Win, () => EnemyAhead(60));
-		Assert.Equal((true, "ALL ENEMIES", "Exit,NextWave,Info"), (GameManager.Paused, Info, Units));
-
-		host.Run("release Button 8");
-		Press(host, "Button 1");
-		Assert.True(enemy == null && !GameManager.Win && !GameManager.Paused);
-		var next = Team("Team_B").Single();
-		Assert.Equal(next, Find("Marker").GetComponent<TargetEnemy>().Target);
-		Assert.Equal(Player, next.GetComponent<PlaneAI>().Target);
-		Assert.Equal("", Units);
-	}
-
-	[Fact]
-	public void CrashingIntoTheGroundLosesAndTheDownedPlaneStopsFlying()
-	{
-		var host = Fight(height: 3);
+		var host = Fight("slide SopwithPlayerHeight 3");
 		host.Run("axis Secondary Y -1", "run 60", "axis Secondary Y 0");
 		RunUntil(host, () => GameManager.Lose);
-		Assert.Equal(("Trash", false, 0), (Player.tag, Player.GetComponent<PlaneController>().enabled, Player.GetComponent<PlaneSimulation>().Ignition));
+		Assert.Equal(("Trash", false, 0), (Player.tag, Player.GetComponent<PlaneController>().enabled,
+			Player.GetComponent<PlaneSimulation>().Ignition));
 		Assert.Equal((true, "YOU", "Exit,Info"), (GameManager.Paused, Info, Units));
+		Press(host, "Button 3");
+		Assert.Equal("Game_Menu", SceneManager.GetActiveScene().name);
 	}
 }

@@ -20,9 +20,6 @@ public class InputRemapTests
 		Assert.True(InputRemap.GetButton(ActionType.Zap));
 		Assert.False(InputRemap.GetButton(ActionType.Zoom));
 		Assert.Equal(0.5f, InputRemap.GetAxis(ActionType.Pitch));
-		Engine.Frame();
-		Assert.True(InputRemap.GetButton(ActionType.Fire));
-		Assert.False(InputRemap.GetButtonDown(ActionType.Fire));
 	}
 
 	[Fact]

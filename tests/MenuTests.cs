@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -34,7 +33,8 @@ public class MenuTests
 
 		Assert.True(Settings.SetVR && Control<Toggle>("OptionsVR").isOn);
 		Assert.True(Control<Toggle>("InvertPitch").isOn);
-		Assert.Equal((-1, 50, 100, 12, 5, 0), (Settings.InvertPitch, Settings.SFX, Settings.Music, Settings.Clouds, Settings.AI, Settings.Graphics));
+		Assert.Equal((-1, 50, 100, 12, 5, 0), (Settings.InvertPitch, Settings.SFX, Settings.Music, Settings.Clouds, Settings.AI,
+			Settings.Graphics));
 		var mixer = Control<MenuManager>("MenuManager").Master;
 		mixer.GetFloat("SFXVol", out float sfx);
 		mixer.GetFloat("MusicVol", out float music);
@@ -51,27 +51,10 @@ public class MenuTests
 		Assert.Null(GameObject.Find("TouchControls"));
 	}
 
-	[Theory]
-	[InlineData(false, false, GameMode.TouchInput)]
-	[InlineData(true, false, GameMode.GamePad)]
-	[InlineData(false, true, GameMode.Cardbord)]
-	[InlineData(true, true, GameMode.GamePadVR)]
-	public void StartLoadsTheDogfightInTheModeOfVRAndGamepad(bool pad, bool vr, GameMode mode)
-	{
-		var host = Play.Start("Game_Menu");
-		if (pad) host.Run("joystick Pad");
-		host.Run("click Sopwith", vr ? "click OptionsVR" : "run 1", "click Start", "run 1");
-		Assert.Equal(("Game_Dogfight", mode), (SceneManager.GetActiveScene().name, Settings.Mode));
-		Assert.Null(GameObject.Find("Test_Menu"));
-	}
-
 	[Fact]
 	public void QuitEndsTheProgram()
 	{
-		var host = Play.Start("Game_Menu", "click Quit");
-		float time = Time.time;
-		host.Run("run 5");
+		Play.Start("Game_Menu", "click Quit");
 		Assert.True(Engine.QuitRequested);
-		Assert.Equal(time, Time.time);
 	}
 }

@@ -108,10 +108,14 @@ public class QuizTests
 		Assert.Equal(0, Get<Renderer>("Backdrop").material.GetFloat("_Black"));
 		Assert.Equal(.5f, Get<Light>("SpotA").intensity, 1);
 		Assert.Equal(0, Get<Light>("PointLight").intensity, 2);
+		Assert.True(Get<AudioSource>("Ambience").isPlaying);
 		Assert.Equal(.3f, Get<AudioSource>("Ambience").volume, 2);
 		Assert.True(Alpha("Title") > .9f);
 		Assert.Equal(Alpha("Title"), Alpha("Subtitle"), 2);
-		float scale = bubble.localScale.x;
+		// The gazed entry fades its colour, and its hint shows; the rules wait for Start.
+		Assert.Equal(global::Quiz.Chosen.b, Get<Renderer>("Welcome").material.GetColor("_TransColor").b, 2);
+		Assert.True(Alpha("Hint") > .9f && Alpha("Rules") < .1f);
+		float scale = bubble.localScale.x, alpha = Alpha("Bubble");
 
 		host.Run("hold Fire1", "run 5", Start, "run 30", "release Fire1", "run 240");
 		Assert.Equal(1, Quiz.State);
@@ -122,7 +126,9 @@ public class QuizTests
 		Assert.Equal(.1f, Get<AudioSource>("Ambience").volume, 2);
 		Assert.True(Alpha("Title") < .1f);
 		Assert.Equal(Alpha("Title"), Alpha("Subtitle"), 2);
+		Assert.True(Alpha("Hint") < .1f);
 		Assert.NotEqual(scale, bubble.localScale.x);
+		Assert.NotEqual(alpha, Alpha("Bubble"), 2);
 		Assert.InRange(bubble.localScale.x, .5f, 1);
 	}
 }

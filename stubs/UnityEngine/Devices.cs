@@ -20,6 +20,7 @@ namespace UnityEngine
 		static readonly List<AudioSource> oneShots = new List<AudioSource>();
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
+		public bool playOnAwake = true;
 		bool playing;
 		float startedAt;
 
@@ -33,6 +34,12 @@ namespace UnityEngine
 		}
 
 		public void Stop() => playing = false;
+
+		/// <summary>As its object wakes in the scene: plays its clip unless playOnAwake is off.</summary>
+		internal void Awake()
+		{
+			if (playOnAwake && clip != null) Play();
+		}
 
 		/// <summary>Plays the clip on a new object at that point, removed once the clip is over.</summary>
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
@@ -68,6 +75,9 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly List<string> joysticks = new List<string>();
 
+		// A finger on the screen is also mouse button 0.
+		static IEnumerable<string> down => touchCount > 0 ? held.Append("mouse 0") : held;
+
 		public static int touchCount { get; set; }
 		public static Vector3 acceleration { get; set; }
 		public static Gyroscope gyro { get; } = new Gyroscope();
@@ -82,7 +92,7 @@ namespace UnityEngine
 		public static void SetAxis(string name, float value) => axes[name] = value;
 		public static void PlugJoystick(string name) => joysticks.Add(name);
 
-		/// <summary>Nothing held, no axis moved, no finger and no pad.</summary>
+		/// <summary>Nothing held, no axis moved, no finger, no pad, no tilt and no gyroscope.</summary>
 		public static void ResetDevice()
 		{
 			held.Clear();
@@ -91,23 +101,25 @@ namespace UnityEngine
 			joysticks.Clear();
 			touchCount = 0;
 			acceleration = Vector3.zero;
+			gyro.rotationRateUnbiased = Vector3.zero;
+			SystemInfo.supportsGyroscope = false;
 		}
 
 		internal static void EndFrame()
 		{
 			before.Clear();
-			before.UnionWith(held);
+			before.UnionWith(down);
 		}
 
-		public static bool GetButton(string buttonName) => held.Contains(buttonName);
-		public static bool GetButtonDown(string buttonName) => held.Contains(buttonName) && !before.Contains(buttonName);
-		public static bool GetButtonUp(string buttonName) => !held.Contains(buttonName) && before.Contains(buttonName);
+		public static bool GetButton(string buttonName) => down.Contains(buttonName);
+		public static bool GetButtonDown(string buttonName) => down.Contains(buttonName) && !before.Contains(buttonName);
+		public static bool GetButtonUp(string buttonName) => !down.Contains(buttonName) && before.Contains(buttonName);
 		public static bool GetKeyDown(string name) => GetButtonDown(name);
-		public static bool GetMouseButton(int button) => held.Contains("mouse " + button);
+		public static bool GetMouseButton(int button) => down.Contains("mouse " + button);
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0;
 		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-		public static bool anyKey => held.Count > 0;
-		public static bool anyKeyDown => held.Any(h => !before.Contains(h));
+		public static bool anyKey => down.Any();
+		public static bool anyKeyDown => down.Any(h => !before.Contains(h));
 		public static string[] GetJoystickNames() => joysticks.ToArray();
 	}
 }
@@ -172,14 +184,18 @@ namespace UnityEngine.UI
 		public class SliderEvent : UnityEvent<float> { }
 
 		public SliderEvent onValueChanged = new SliderEvent();
+		public float minValue, maxValue = 1;
+		public bool wholeNumbers;
 		float current;
 
-		/// <summary>A new value calls the onValueChanged listeners.</summary>
+		/// <summary>Kept within minValue..maxValue, and whole when wholeNumbers; a new value calls the
+		/// onValueChanged listeners.</summary>
 		public float value
 		{
 			get => current;
 			set
 			{
+				value = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
 				if (value == current) return;
 				current = value;
 				onValueChanged.Invoke(value);
@@ -193,8 +209,7 @@ namespace UnityEngine.XR
 	public static class XRSettings
 	{
 		public static bool enabled { get; set; }
-		public static string loadedDeviceName { get; private set; } = "";
 
-		public static void LoadDeviceByName(string deviceName) => loadedDeviceName = deviceName;
+		public static void LoadDeviceByName(string deviceName) { }
 	}
 }

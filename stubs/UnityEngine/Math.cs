@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 	}
 
 	public struct Vector3
@@ -204,8 +202,6 @@ namespace UnityEngine
 			}
 			return new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w).Normalized();
 		}
-
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
 	}
 
 	/// <summary>An affine transform kept as its three axis columns and its translation.</summary>
@@ -223,11 +219,6 @@ namespace UnityEngine
 
 		public Vector3 MultiplyVector(Vector3 v) => c0 * v.x + c1 * v.y + c2 * v.z;
 		public Vector3 MultiplyPoint3x4(Vector3 p) => MultiplyVector(p) + t;
-
-		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => new Matrix4x4
-		{
-			c0 = a.MultiplyVector(b.c0), c1 = a.MultiplyVector(b.c1), c2 = a.MultiplyVector(b.c2), t = a.MultiplyPoint3x4(b.t)
-		};
 	}
 
 	public struct Color
@@ -250,8 +241,6 @@ namespace UnityEngine
 
 		public static Color operator *(float d, Color c) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
 		public static Color operator *(Color c, float d) => d * c;
-
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
 	public static class Mathf
@@ -282,7 +271,7 @@ namespace UnityEngine
 		/// <summary>An integer from min up to, but not including, max.</summary>
 		public static int Range(int min, int max) => max > min ? source.Next(min, max) : min;
 
-		/// <summary>A float from min to max, both included.</summary>
+		/// <summary>A float from min up to, but not including, max.</summary>
 		public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
 	}
 

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !Dead(o);
 		public override bool Equals(object o) => o is Object other ? this == other : o == null && Dead(this);
 		public override int GetHashCode() => base.GetHashCode();
-		public override string ToString() => name + " (" + GetType().Name + ")";
 
 		/// <summary>Marks the object to be removed at the end of the frame.</summary>
 		public static void Destroy(Object obj)
@@ -71,15 +70,15 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// Copies what Unity would serialize: public and [SerializeField] fields of scripts, and the
-		// engine components' own state, with references into the cloned hierarchy remapped.
+		// Copies what Unity would serialize: public fields of scripts, and the engine components' own
+		// state, with references into the cloned hierarchy remapped.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			for (var t = from.GetType(); t != typeof(Object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool engine = t.Assembly == typeof(Object).Assembly;
-					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || engine || f.IsDefined(typeof(SerializeField)))) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || engine)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 		}
@@ -135,7 +134,8 @@ namespace UnityEngine
 			return c;
 		}
 
-		// Awake for the components of this active hierarchy that have not woken yet.
+		// Awake for the scripts of this active hierarchy that have not woken yet; audio sources play
+		// on awake.
 		internal void Wake()
 		{
 			foreach (var c in components.ToArray())
@@ -144,6 +144,7 @@ namespace UnityEngine
 					m.awoken = true;
 					Engine.Send(m, "Awake");
 				}
+				else if (c is AudioSource a) a.Awake();
 			foreach (var child in transform.children.ToArray())
 				if (child.gameObject.activeSelf) child.gameObject.Wake();
 		}
@@ -214,7 +215,6 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public T[] GetComponents<T>() where T : Component => gameObject.GetComponents<T>();
 		public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();
 		public T GetComponentInParent<T>() where T : Component => gameObject.GetComponentInParent<T>();
 	}
@@ -312,18 +312,13 @@ namespace UnityEngine
 		public Vector2 offsetMin, offsetMax;
 	}
 
-	public class YieldInstruction { }
+	public class Coroutine { }
 
-	public class Coroutine : YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }

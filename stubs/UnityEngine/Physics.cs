@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum PhysicMaterialCombine { Average, Minimum, Multiply, Maximum }
+	public enum PhysicMaterialCombine { Average, Minimum }
 
 	public class PhysicMaterial : Object
 	{
@@ -262,14 +262,8 @@ namespace UnityEngine
 
 		static float Friction(Collider a, Collider b)
 		{
-			var mode = (PhysicMaterialCombine)Math.Max((int)a.combine, (int)b.combine);
-			return mode switch
-			{
-				PhysicMaterialCombine.Minimum => Math.Min(a.friction, b.friction),
-				PhysicMaterialCombine.Multiply => a.friction * b.friction,
-				PhysicMaterialCombine.Maximum => Math.Max(a.friction, b.friction),
-				_ => (a.friction + b.friction) / 2
-			};
+			bool minimum = a.combine == PhysicMaterialCombine.Minimum || b.combine == PhysicMaterialCombine.Minimum;
+			return minimum ? Math.Min(a.friction, b.friction) : (a.friction + b.friction) / 2;
 		}
 
 		static Collision Hit(Part self, Part other, Vector3 point, Vector3 impulse) => new Collision

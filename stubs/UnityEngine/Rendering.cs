@@ -51,7 +51,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material[] sharedMaterials = new Material[0];
-		[NonSerialized] bool own;
+		[NonSerialized] readonly List<Material> own = new List<Material>();
 
 		public Material sharedMaterial
 		{
@@ -59,25 +59,31 @@ namespace UnityEngine
 			set => sharedMaterials = new[] { value }.Concat(sharedMaterials.Skip(1)).ToArray();
 		}
 
-		/// <summary>This renderer's own copy of its material, made on first use.</summary>
+		/// <summary>This renderer's own copy of its material, made on first use; a material assigned
+		/// here is copied on the next get unless it is already this renderer's own.</summary>
 		public Material material
 		{
 			get { Own(); return sharedMaterials[0]; }
-			set { sharedMaterial = value; own = true; }
+			set => sharedMaterial = value;
 		}
 
 		public Material[] materials
 		{
 			get { Own(); return (Material[])sharedMaterials.Clone(); }
-			set { sharedMaterials = (Material[])value.Clone(); own = true; }
+			set => sharedMaterials = (Material[])value.Clone();
 		}
 
 		void Own()
 		{
-			if (own) return;
 			if (sharedMaterials.Length == 0) sharedMaterials = new[] { new Material(Shader.Find("Standard")) };
-			sharedMaterials = sharedMaterials.Select(m => m == null ? null : new Material(m)).ToArray();
-			own = true;
+			sharedMaterials = sharedMaterials.Select(m => m == null || own.Contains(m) ? m : Copy(m)).ToArray();
+		}
+
+		Material Copy(Material m)
+		{
+			var copy = new Material(m);
+			own.Add(copy);
+			return copy;
 		}
 	}
 
@@ -171,7 +177,7 @@ namespace UnityEngine
 		public void ResetAspect() { }
 	}
 
-	public enum ParticleSystemSimulationSpace { Local, World, Custom }
+	public enum ParticleSystemSimulationSpace { Custom }
 
 	public class ParticleSystem : Component
 	{
