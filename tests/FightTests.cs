@@ -57,11 +57,14 @@ public class FightTests
 		Assert.Equal((0f, 0f), (Find("Gunfire").transform.localScale.x, Find("GunHandle_R").transform.localEulerAngles.x));
 	}
 
-	[Fact]
-	public void TheCardboardAutofireShootsAtTheTargetOnceItIsNearAhead()
+	// The enemy comes head-on from 500 m ahead: within the autofire's 400 m in about a second.
+	[Theory]
+	[InlineData("run 1", "hold Fire")]
+	[InlineData("click OptionsVR", "hold x")]
+	public void TheTouchFireButtonOrTheCardboardAutofireShoots(string option, string fire)
 	{
-		var host = FromMenu("click Sopwith", "click OptionsVR");
-		host.Run("hold x", "run 1");
+		var host = FromMenu("click Sopwith", option);
+		host.Run(fire, "run 1");
 		Assert.Empty(Flying(Player));
 		host.Run("run 60");
 		Assert.NotEmpty(Flying(Player));
@@ -76,7 +79,8 @@ public class FightTests
 		host.Run("hold Button 8");
 		RunUntil(host, () => body.BodyHealth < 5);
 		var sounds = Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>();
-		Assert.Contains(sounds, s => s.name == "One shot audio" && Audio.SoundLibrary.Skip(10).Take(5).Contains(s.clip));
+		var hits = Audio.SoundLibrary.Skip(10).Take(5);
+		Assert.Contains(sounds, s => s.name == "One shot audio" && hits.Contains(s.clip));
 		RunUntil(host, () => enemy.tag == "Trash", () => EnemyAhead(60));
 
 		Assert.Equal((1, "1 OF 2 ENEMIES", "Info"), (GameManager.DeadEnemies, Info, Units));
@@ -91,7 +95,8 @@ public class FightTests
 
 		host.Run("hold Button 8");
 		RunUntil(host, () => GameManager.Win, () => EnemyAhead(60));
-		Assert.Equal((2, true, "ALL ENEMIES", "Exit,NextWave,Info"), (GameManager.DeadEnemies, GameManager.Paused, Info, Units));
+		Assert.Equal((2, true, "ALL ENEMIES", "Exit,NextWave,Info"),
+			(GameManager.DeadEnemies, GameManager.Paused, Info, Units));
 		host.Run("release Button 8");
 		Press(host, "Button 1");
 		Assert.True(enemy == null && !GameManager.Win && !GameManager.Paused);

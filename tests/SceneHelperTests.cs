@@ -17,8 +17,11 @@ public class SceneHelperTests
 		var points = hangars.GetComponent<MeshFilter>().mesh.vertices;
 		Assert.Equal((12, -5f, 65f), (points.Length, points.Min(p => p.x), points.Max(p => p.x)));
 
-		var trees = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name == "Tree(Clone)").ToArray();
-		Assert.Equal(new[] { -240f, -220, -200, -180, -160 }, trees.Select(t => Mathf.Round(t.position.x)).Distinct().OrderBy(x => x));
+		var trees = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name == "Tree(Clone)")
+			.ToArray();
+		Assert.Equal(10, trees.Length);
+		Assert.Equal(new[] { -240f, -220, -200, -180, -160 },
+			trees.Select(t => Mathf.Round(t.position.x)).Distinct().OrderBy(x => x));
 		Assert.Equal(20, trees.Max(t => t.position.z) - trees.Min(t => t.position.z), 3);
 
 		var hull = Find("Hull").GetComponent<Renderer>().material;
@@ -27,7 +30,8 @@ public class SceneHelperTests
 
 		host.Run("run 60");
 		Assert.True(PlanePosition.PositionMemory.z > 50);
-		Assert.InRange(Find("World").transform.position.z, -PlanePosition.PositionMemory.z, -PlanePosition.PositionMemory.z + 2);
+		float travelled = PlanePosition.PositionMemory.z;
+		Assert.InRange(Find("World").transform.position.z, -travelled, -travelled + 2);
 	}
 
 	[Fact]
