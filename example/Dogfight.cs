@@ -461,6 +461,7 @@ public static class Dogfight
 			+ Make.Format($"DeadEnemies {GameManager.DeadEnemies} DeadWingmen {GameManager.DeadWingmen} ")
 			+ Make.Format($"Win {GameManager.Win} Lose {GameManager.Lose} Paused {GameManager.Paused} ")
 			+ Make.Format($"info \"{menu?.InfoText.text}\" units {units} camera {Camera.main?.transform.forward} ")
+			+ Make.Format($"world {GameObject.Find("World").transform.position} ")
 			+ "paints " + paints;
 	}
 }

@@ -209,6 +209,8 @@ public static class Quiz
 		s.playOnAwake = false;
 	});
 
+	static Color Colour(GameObject g, string name) => g.GetComponent<Renderer>().sharedMaterials[0].GetColor(name);
+
 	public static string Status()
 	{
 		var states = GameObject.Find("Quiz_Manager").GetComponent<States>();
@@ -218,11 +220,19 @@ public static class Quiz
 		var answered = GameObject.Find("Phone").GetComponent<Phone>().phoneAnswered;
 		// A wrong answer turns every light red and ResetLights turns them all back alike.
 		var c = lights[0].color;
+		// The texts and targets that show, the colours of those that fade theirs, and the bubble's alpha.
+		var fades = Object.FindObjectsOfType(typeof(Fade)).Cast<Fade>().ToArray();
+		var shown = string.Join(",", fades.Where(f => Colour(f.gameObject, "_Color").a > .5f).Select(f => f.name)
+			.DefaultIfEmpty("-"));
+		var tints = string.Join(" ", fades.Where(f => f.ChangeColor)
+			.Select(f => (f.name, Colour(f.gameObject, "_TransColor")))
+			.Select(t => Make.Format($"{t.Item1}({t.Item2.r:F2},{t.Item2.g:F2},{t.Item2.b:F2})")));
 		return Make.Format($"state {states.State} round {states.Round} active {active} ")
 			+ Make.Format($"gazed {targets.FirstOrDefault(t => t.GazedAt)?.name ?? "-"} ")
 			+ Make.Format($"cursor {GameObject.Find("Cursor").transform.position} ")
 			+ Make.Format($"phone {(answered ? "answered" : "ringing")} ")
 			+ Make.Format($"lights {string.Join(" ", lights.Select(l => Make.Format($"{l.intensity:F1}")))} ")
-			+ Make.Format($"colour ({c.r:F2}, {c.g:F2}, {c.b:F2}) camera {Camera.main.transform.position}");
+			+ Make.Format($"colour ({c.r:F2}, {c.g:F2}, {c.b:F2}) camera {Camera.main.transform.position} ")
+			+ Make.Format($"shown {shown} tints {tints} bubble {Colour(GameObject.Find("Bubble"), "_Color").a:F2}");
 	}
 }

@@ -16,8 +16,9 @@ public class FightTests
 	static Host Fight(params string[] settings) =>
 		FromMenu(new[] { "joystick Pad", "click Sopwith" }.Concat(settings).ToArray());
 
-	// The first enemy flies ahead of the player the same way, gun to tail, with its pilot out: an AI
-	// pilot turns away, so no run of input alone keeps it in the sights until it is down.
+	// The first enemy flies ahead of the player the same way, gun to tail, with its pilot out. A
+	// head-on pass of input alone downs an enemy only at exact timings (the README's touch sample),
+	// which the frame phase that earlier tests leave shifts.
 	static GameObject EnemyAhead(float distance)
 	{
 		var enemy = Team("Team_B")[0];
@@ -113,7 +114,8 @@ public class FightTests
 		var host = Fight("slide SopwithPlayerHeight 1");
 		var sim = Player.GetComponent<PlaneSimulation>();
 		float area = sim.WingArea, mass = Player.GetComponent<Rigidbody>().mass;
-		// Set directly: no short run of input breaks a part off in the air.
+		// Set directly: a crash breaks parts only as the game is lost and stops, and hits that break
+		// one in the air take longer than a short run of input.
 		Find("Wing_R0").GetComponent<Wing>().Health = 0;
 		Find("Gear").GetComponent<Gear>().Health = 0;
 		host.Run("run 1");
@@ -137,14 +139,13 @@ public class FightTests
 	}
 
 	[Fact]
-	public void AIPilotsTakeTheNearestOpponentClimbAimFireAndTakeTheNextWhenTheirsIsDown()
+	public void AIPilotsTakeTheNearestOpponentClimbAimAndFire()
 	{
 		var host = Fight("slide SopwithWingmanNumber 1", "slide SopwithPlayerHeight 3", "slide SopwithEnemyHeight 2");
 		var enemy = Team("Team_B")[0];
 		var ai = enemy.GetComponent<PlaneAI>();
-		var wingman = Team("Team_A").Single(g => g != Player);
 		Assert.Equal(Player, ai.Target);
-		Assert.Equal(enemy, wingman.GetComponent<PlaneAI>().Target);
+		Assert.Equal(enemy, Team("Team_A").Single(g => g != Player).GetComponent<PlaneAI>().Target);
 
 		float low = enemy.transform.position.y;
 		host.Run("run 120");
@@ -153,11 +154,6 @@ public class FightTests
 		RunUntil(host, () => Flying(enemy).Length > 0);
 		Assert.True(Vector3.Distance(enemy.transform.position, ai.Target.transform.position) < ai.AttackRange);
 		Assert.True(Vector3.Dot(enemy.transform.forward, (ai.Target.transform.position - enemy.transform.position).normalized) > 0.9f);
-
-		host.Run("axis Secondary Y -1", "run 60", "axis Secondary Y 0");
-		RunUntil(host, () => GameManager.Lose);
-		host.Run("run 1");
-		Assert.Equal(wingman, ai.Target);
 	}
 
 	[Fact]
@@ -199,14 +195,18 @@ public class FightTests
 	}
 
 	[Fact]
-	public void CrashingIntoTheGroundLosesTheDownedPlaneStopsFlyingAndIgnitionGoesToTheMenu()
+	public void CrashingLosesTheDownedPlaneStopsFlyingTheEnemyTakesTheNextOpponentAndIgnitionGoesToTheMenu()
 	{
-		var host = Fight("slide SopwithPlayerHeight 3");
+		var host = Fight("slide SopwithWingmanNumber 1", "slide SopwithPlayerHeight 3");
+		var ai = Team("Team_B")[0].GetComponent<PlaneAI>();
+		var wingman = Team("Team_A").Single(g => g != Player);
+		Assert.Equal(Player, ai.Target);
 		host.Run("axis Secondary Y -1", "run 60", "axis Secondary Y 0");
 		RunUntil(host, () => GameManager.Lose);
 		Assert.Equal(("Trash", false, 0), (Player.tag, Player.GetComponent<PlaneController>().enabled,
 			Player.GetComponent<PlaneSimulation>().Ignition));
 		Assert.Equal((true, "YOU", "Exit,Info"), (GameManager.Paused, Info, Units));
+		Assert.Equal(wingman, ai.Target);
 		Press(host, "Button 3");
 		Assert.Equal("Game_Menu", SceneManager.GetActiveScene().name);
 	}

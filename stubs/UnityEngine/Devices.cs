@@ -38,7 +38,7 @@ namespace UnityEngine
 		/// <summary>As its object wakes in the scene: plays its clip unless playOnAwake is off.</summary>
 		internal void Awake()
 		{
-			if (playOnAwake && clip != null) Play();
+			if (enabled && playOnAwake && clip != null) Play();
 		}
 
 		/// <summary>Plays the clip on a new object at that point, removed once the clip is over.</summary>
@@ -184,9 +184,13 @@ namespace UnityEngine.UI
 		public class SliderEvent : UnityEvent<float> { }
 
 		public SliderEvent onValueChanged = new SliderEvent();
-		public float minValue, maxValue = 1;
-		public bool wholeNumbers;
-		float current;
+		float current, min, max = 1;
+		bool whole;
+
+		// A new range or rounding applies to the value at once.
+		public float minValue { get => min; set { min = value; this.value = current; } }
+		public float maxValue { get => max; set { max = value; this.value = current; } }
+		public bool wholeNumbers { get => whole; set { whole = value; this.value = current; } }
 
 		/// <summary>Kept within minValue..maxValue, and whole when wholeNumbers; a new value calls the
 		/// onValueChanged listeners.</summary>
@@ -195,7 +199,7 @@ namespace UnityEngine.UI
 			get => current;
 			set
 			{
-				value = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
+				value = Mathf.Clamp(whole ? Mathf.Round(value) : value, min, max);
 				if (value == current) return;
 				current = value;
 				onValueChanged.Invoke(value);

@@ -123,8 +123,9 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
+			bool was = activeSelf;
 			activeSelf = value;
-			if (value && activeInHierarchy && !isAsset && !Engine.loading) Wake();
+			if (value && !was && activeInHierarchy && !isAsset && !Engine.loading) Wake();
 		}
 
 		internal Component Attach(Component c)
