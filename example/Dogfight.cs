@@ -442,12 +442,11 @@ public static class Dogfight
 		var menu = Object.FindObjectsOfType(typeof(InGameMenu)).Cast<InGameMenu>().FirstOrDefault();
 		var units = menu == null ? "" : string.Join(",", menu.GetComponentsInChildren<UI_Scale>()
 			.Where(u => u.transform.localScale.x != 0).Select(u => u.name));
-		int allies = GameObject.FindGameObjectsWithTag("Team_A").Count(g => g != p);
+		var wingmen = GameObject.FindGameObjectsWithTag("Team_A").Where(g => g != p).ToArray();
+		var enemies = GameObject.FindGameObjectsWithTag("Team_B");
 		// Each plane's painted colour: the player's, its wingmen's, then the enemies'.
-		var planes = new[] { p }.Concat(GameObject.FindGameObjectsWithTag("Team_A").Where(g => g != p))
-			.Concat(GameObject.FindGameObjectsWithTag("Team_B"));
-		var paints = string.Join(" ", planes.Select(g => g.GetComponentsInChildren<Renderer>()[0].sharedMaterials[0])
-			.Select(m => Make.Format($"({m.color.r:F2},{m.color.g:F2},{m.color.b:F2})")));
+		var paints = string.Join(" ", new[] { p }.Concat(wingmen).Concat(enemies)
+			.Select(g => Make.Rgb(g.GetComponentsInChildren<Renderer>()[0].sharedMaterials[0].color)));
 		string health(GameObject g) => g != null && g.GetComponentsInChildren<Body>().FirstOrDefault() is Body b
 			? Make.Format($"{b.BodyHealth}/{b.EngineHealth}/")
 				+ string.Join(",", g.GetComponentsInChildren<Wing>().Select(w => w.Health))
@@ -457,7 +456,7 @@ public static class Dogfight
 			+ Make.Format($"steering {sim.SteeringInput} ")
 			+ Make.Format($"bank {Signed(p.transform.eulerAngles.z):F0} pitch {-Signed(p.transform.eulerAngles.x):F0} ")
 			+ Make.Format($"health {health(p)} target {target?.name} {target?.tag} targetHealth {health(target)} ")
-			+ Make.Format($"enemies {GameObject.FindGameObjectsWithTag("Team_B").Length} wingmen {allies} ")
+			+ Make.Format($"enemies {enemies.Length} wingmen {wingmen.Length} ")
 			+ Make.Format($"DeadEnemies {GameManager.DeadEnemies} DeadWingmen {GameManager.DeadWingmen} ")
 			+ Make.Format($"Win {GameManager.Win} Lose {GameManager.Lose} Paused {GameManager.Paused} ")
 			+ Make.Format($"info \"{menu?.InfoText.text}\" units {units} camera {Camera.main?.transform.forward} ")

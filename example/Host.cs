@@ -147,4 +147,7 @@ static class Make
 		new Mesh { vertices = points, normals = points.Select(p => Vector3.up).ToArray() };
 
 	public static string Format(FormattableString s) => FormattableString.Invariant(s);
+
+	/// <summary>A colour as its red, green and blue: "(r,g,b)".</summary>
+	public static string Rgb(Color c) => Format($"({c.r:F2},{c.g:F2},{c.b:F2})");
 }

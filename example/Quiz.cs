@@ -225,8 +225,7 @@ public static class Quiz
 		var shown = string.Join(",", fades.Where(f => Colour(f.gameObject, "_Color").a > .5f).Select(f => f.name)
 			.DefaultIfEmpty("-"));
 		var tints = string.Join(" ", fades.Where(f => f.ChangeColor)
-			.Select(f => (f.name, Colour(f.gameObject, "_TransColor")))
-			.Select(t => Make.Format($"{t.Item1}({t.Item2.r:F2},{t.Item2.g:F2},{t.Item2.b:F2})")));
+			.Select(f => f.name + Make.Rgb(Colour(f.gameObject, "_TransColor"))));
 		return Make.Format($"state {states.State} round {states.Round} active {active} ")
 			+ Make.Format($"gazed {targets.FirstOrDefault(t => t.GazedAt)?.name ?? "-"} ")
 			+ Make.Format($"cursor {GameObject.Find("Cursor").transform.position} ")
