@@ -9,10 +9,11 @@ public class CompassGimbal : MonoBehaviour
 	void Update () 
 	{
 		// Slerps from the face's current rotation toward world identity, at a rate of three per
-		// second.
+		// second; the ring takes its pitch, the case pitch and heading, the face all three, in world
+		// angles.
 		Quaternion rot = Quaternion.Slerp(Face.transform.rotation, Quaternion.identity, Time.deltaTime*3f);
-		Ring.localEulerAngles = new Vector3(rot.eulerAngles.x, 0, 0);
-        Ring.localEulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.y, 0);
-        Ring.localEulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.y, rot.eulerAngles.z);
+		Ring.eulerAngles = new Vector3(rot.eulerAngles.x, 0, 0);
+        Case.eulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.y, 0);
+        Face.eulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.y, rot.eulerAngles.z);
 	}
 }

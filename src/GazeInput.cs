@@ -67,9 +67,8 @@ public class GazeInput : MonoBehaviour
         if (TargetState == 3)
             tag = "Wrong";
 
-        // This sets the world position from a local-space value; the lerp then eases toward
-        // newPosition.
-        transform.position = inactivePos;
+        // Starts at the inactive place; the lerp then eases toward newPosition.
+        transform.localPosition = inactivePos;
     }
 
     void FixedUpdate()

@@ -26,7 +26,7 @@ public class Ground : MonoBehaviour
 	{
 		// Accumulates the player's horizontal movement; world z maps to texture v.
 		texOffset = new Vector2(texOffset.x + referenceSource.PositionDelta.x, texOffset.y + referenceSource.PositionDelta.z);
-		Vector2 offset = GroundRenderer.material.GetTextureOffset("_MainTex")+ texOffset;
+		Vector2 offset = texOffset;
 
 		GroundRenderer.material.SetTextureOffset("_MainTex", offset*-textureScale);
 	}

@@ -122,9 +122,8 @@ public class InputRemap : MonoBehaviour {
                 {
                     axisMapping[(int)(Convert.ToInt16(myAction) - nonAxis)] = JustAssigned = k;
                     PlayerPrefs.SetInt(myAction.ToString(), k);
-                    // This prints axisMapping[k], the slot indexed by the axis number rather than
-                    // the action, so the logged value is not necessarily the one just stored.
-                    Debug.Log(AxisNames[k] + " mapped to " + myAction.ToString() + " / Mapping[" + k + "] = " + axisMapping[k]);
+                    // Prints the action's slot, to check that it holds the axis just stored.
+                    Debug.Log(AxisNames[k] + " mapped to " + myAction.ToString() + " / Mapping[" + (Convert.ToInt16(myAction) - nonAxis) + "] = " + axisMapping[(int)(Convert.ToInt16(myAction) - nonAxis)]);
                     return;
                 }
             }
@@ -167,12 +166,12 @@ public class InputRemap : MonoBehaviour {
     // Unassignt (remove mapping) of input (Button or Axis)
     public static void UnassignInput(ActionType myAction, InputType myInput) {
         if (myInput == InputType.Axis) {
-            // Only the in-memory mapping is cleared; the PlayerPrefs entry stays, so the old
-            // binding returns on the next Initiate.
             axisMapping[(int)(Convert.ToInt16(myAction) - nonAxis)] = 0;
         } else {
             buttonMapping[(int)Convert.ToInt16(myAction)] = 0;
         }
+        // Saved as 0, so the next Initiate loads no binding rather than the default.
+        PlayerPrefs.SetInt(myAction.ToString(), 0);
     }
 
     // on update call Input.GetButton, passing the correct button Name

@@ -161,9 +161,10 @@ public class MenuManager : MonoBehaviour {
         Tilt2Steer.isOn = Settings.Tilt2Steer;
         
 
-        // DayTime is stored as the raw slider value, while ChangeTime puts a tenth of it into
-        // Settings; this load path skips that scaling until the slider listener fires.
-        DayTime.value    = Settings.DayTime = PlayerPrefs.HasKey("DayTime") ? PlayerPrefs.GetInt("DayTime") : 0;
+        // DayTime is stored as the raw slider value; Settings takes a tenth of it, as ChangeTime
+        // does, whether or not the slider listener fires.
+        DayTime.value    = PlayerPrefs.HasKey("DayTime") ? PlayerPrefs.GetInt("DayTime") : 0;
+        Settings.DayTime = DayTime.value * 0.1f;
         Clouds.value     = Settings.Clouds = PlayerPrefs.HasKey("Clouds") ? PlayerPrefs.GetInt("Clouds") : 12;
         AI.value         = Settings.AI = PlayerPrefs.HasKey("AI") ? PlayerPrefs.GetInt("AI") : 5;
         SFX.value        = Settings.SFX = PlayerPrefs.HasKey("SFX") ? PlayerPrefs.GetInt("SFX") : 100;

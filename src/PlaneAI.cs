@@ -98,8 +98,8 @@ public class PlaneAI : MonoBehaviour
 
 		var tspeed = Target.transform.rotation * targetPlane.Speed;
 		// Lead scales with distance but shrinks when this plane is higher; example: distance 500
-		// and 100 above gives 500/200 = 2.5.
-		var tdistance = distance/(100 + deltaHeight);
+		// and 100 above gives 500/200 = 2.5. The divisor stays at least 1 with the target far above.
+		var tdistance = distance/Mathf.Max(100 + deltaHeight, 1f);
 		var estimation = tspeed * tdistance;
 
 		movingTarget = targetVector + estimation;
@@ -119,8 +119,8 @@ public class PlaneAI : MonoBehaviour
 		TrackScore += Mathf.RoundToInt((frontCos - Mathf.Abs (topCos))*10) + Settings.AI;
 		TrackScore = Mathf.Clamp (TrackScore, 0, 1000);
 
-		// Reaching zero starts the search; while loseTarget holds, MainAI only levels the plane.
-		if (TrackScore == 0) StartCoroutine(searching());
+		// Reaching zero starts the search, once; while loseTarget holds, MainAI only levels the plane.
+		if (TrackScore == 0 && !loseTarget) StartCoroutine(searching());
 	}
 
 	IEnumerator searching()
@@ -158,8 +158,8 @@ public class PlaneAI : MonoBehaviour
 	void direct (float targetAngle, bool Roll)
 	{
 		// Roll direction follows which side the target lies on; steering stops once the bank
-		// reaches targetAngle.
-		if (Roll) roll = (checkDirect(targetAngle, Roll)) ? - Mathf.RoundToInt(Mathf.Sign(rightCos)) : 0;			
+		// reaches targetAngle on that side.
+		if (Roll) roll = (checkDirect(targetAngle * Mathf.Sign(rightCos), Roll)) ? - Mathf.RoundToInt(Mathf.Sign(rightCos)) : 0;			
 		else pitch = (checkDirect(targetAngle, Roll)) ? - Mathf.RoundToInt(Mathf.Sign(targetAngle)) : 0;
 	}
 
@@ -245,8 +245,9 @@ public class PlaneAI : MonoBehaviour
 					Target = entities[i];
 				}
 			}
+			targetPlane = Target.GetComponent<PlaneSimulation>();
 		}
-		else TargetEnemy.Dummy(Target);
+		else TargetEnemy.Dummy(ref Target);
 		// Any new or kept target starts again from mid score.
 		TrackScore = 500;
 	}

@@ -5,7 +5,7 @@ public class PlaneAudio : MonoBehaviour
 	public GameObject AudioSources;
  	public AudioSource[] Front;
 
-	float vL, vM, vH;
+	float vO, vL, vM, vH;
 	float RevolutionsPerMinute;
 
 	void Awake()
@@ -15,8 +15,9 @@ public class PlaneAudio : MonoBehaviour
 
 	void Start () 
 	{
-    	// Front[0] is the one-shot channel; 1 to 3 are the low, mid and high engine loops whose
+    	// Front[0] is the one-shot channel; 1 to 3 are the low, mid and high engine loops. The
     	// authored volumes are kept as maxima.
+    	vO = Front[0].volume;
     	vL = Front[1].volume;
 		vM = Front[2].volume;
 		vH = Front[3].volume;		
@@ -95,8 +96,7 @@ public class PlaneAudio : MonoBehaviour
 			Front[0].Play();
 		}
 		
-		// Multiplying every frame means pausing drives the one-shot volume to zero and it does not
-		// recover.
-		Front[0].volume *= state;
+		// Pausing mutes the one-shot channel; it returns to its authored volume afterwards.
+		Front[0].volume = vO * state;
 	}
 }

@@ -41,7 +41,7 @@ public class PlaneEngine : MonoBehaviour {
 
         if (RevolutionsPerMinute < 100)
             Propeller.transform.localEulerAngles += 
-                new Vector3(0, 0, -RevolutionsPerMinute * 
+                new Vector3(0, 0, -RevolutionsPerMinute / 60 * 
                 Time.deltaTime * 360);
               
         else propellerRender.material.

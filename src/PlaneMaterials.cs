@@ -27,7 +27,7 @@ public class PlaneMaterials : MonoBehaviour {
             changeMaterial();
         }
 
-        for(int i = 0; i < SkipIndex.Length; i++)
+        for(int i = 0; i < GetComponent<Renderer>().materials.Length; i++)
         {
             if(SkipIndex[i] == 0)
             {

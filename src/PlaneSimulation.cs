@@ -111,7 +111,7 @@ public class PlaneSimulation : MonoBehaviour
                           wingBase * tail / 4,
                           wingBase * wingTrail / 2);
 
-        plane.inertiaTensorRotation = transform.rotation;  
+        plane.inertiaTensorRotation = Quaternion.identity;  
         balance = 0;  
 
         // Drag area chosen so that drag at MaxSpeed absorbs EnginePower at sea-level density.
@@ -183,7 +183,7 @@ public class PlaneSimulation : MonoBehaviour
 
         if(newWingCount > 0)
         {
-            WingArea *= newWingCount / (float)(WingsRight + WingsLeft);
+            WingArea *= newWingCount / (float)(newWingCount + 1);
         }
 
         else
@@ -270,13 +270,13 @@ public class PlaneSimulation : MonoBehaviour
 		float engineDamp =
         sidewaysDrag * Ignition * Throttle;
 
-        // Reversing, or going faster than 1.125 times MaxRPM in forward speed, bleeds thrust and
-        // drives RPM toward max. The comparison mixes RPM with speed as it stands.
-        if (Speed.z < -1 || Speed.z > MaxRPM * 1.125f)
+        // Reversing, or going faster than 1.125 times MaxSpeed, bleeds thrust and drives RPM
+        // toward max.
+        if (Speed.z < -1 || Speed.z > MaxSpeed * 1.125f)
         {
             float force =
             Speed.z < 0 ? -Speed.z : 
-                          Speed.z - (MaxRPM/8);
+                          Speed.z - (MaxSpeed/8);
                  
             Thrust = Mathf.Lerp
             (Thrust, 0, Time.deltaTime * force);

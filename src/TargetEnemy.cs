@@ -7,9 +7,9 @@ public class TargetEnemy : MonoBehaviour {
     int targetIndex = 0;
 
 	/// <summary>
-	/// The result lands in a local parameter, so callers see no change to their target.
+	/// Sets the caller's target to the closest of enemies.
 	/// </summary>
-	public static void FindClosest(GameObject[] enemies, Vector3 position, GameObject target) {
+	public static void FindClosest(GameObject[] enemies, Vector3 position, ref GameObject target) {
  
         float distance = 1000000f;
         for (int i = 0; i < enemies.Length; i++)
@@ -26,9 +26,9 @@ public class TargetEnemy : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Same as FindClosest: assigning target has no effect on the caller.
+	/// Sets the caller's target to the Dummy marker high above, made on first use.
 	/// </summary>
-	public static void Dummy(GameObject target)
+	public static void Dummy(ref GameObject target)
 	{
 
 		if (GameObject.Find ("Dummy") == null) {
@@ -100,7 +100,7 @@ public class TargetEnemy : MonoBehaviour {
     }
 
     /// <summary>
-    /// Locks the closest Team_B plane. With none, Target keeps its old value.
+    /// Locks the closest Team_B plane. With none, Target becomes the Dummy marker.
     /// </summary>
     public void AssignTarget()
 	{
@@ -126,7 +126,7 @@ public class TargetEnemy : MonoBehaviour {
 
 		} else {
 
-			Dummy (Target);
+			Dummy (ref Target);
 
 		}
 

@@ -126,6 +126,7 @@ public class DogfightTests
 
 		host.Run("axis Secondary Y 0", "axis Secondary X 1", "run 15", "axis Secondary X 0", "run 40");
 		Assert.True(Player.transform.up.y < 0.8f && Find("Compass").transform.up.y > 0.98f);
+		Assert.True(Find("Face").transform.up.y > Player.transform.up.y + 0.2f);
 
 		var camera = Camera.main;
 		host.Run("hold Button 5", "hold Button 6", "run 60");

@@ -98,6 +98,7 @@ public class FightTests
 		RunUntil(host, () => GameManager.Win, () => EnemyAhead(60));
 		Assert.Equal((2, true, "ALL ENEMIES", "Exit,NextWave,Info"),
 			(GameManager.DeadEnemies, GameManager.Paused, Info, Units));
+		Assert.Equal("Dummy", Find("Marker").GetComponent<TargetEnemy>().Target.name);
 		host.Run("release Button 8");
 		Press(host, "Button 1");
 		Assert.True(enemy == null && !GameManager.Win && !GameManager.Paused);
@@ -136,6 +137,9 @@ public class FightTests
 		host.Run("run 420");
 		Assert.False(GameManager.Lose);
 		Assert.All(parts, p => Assert.InRange(p.transform.position.y, 0, 3));
+		Find("Wing_L0").GetComponent<Wing>().Health = 0;
+		host.Run("run 1");
+		Assert.Equal(area / 2, sim.WingArea, 3);
 	}
 
 	[Fact]
@@ -154,6 +158,17 @@ public class FightTests
 		RunUntil(host, () => Flying(enemy).Length > 0);
 		Assert.True(Vector3.Distance(enemy.transform.position, ai.Target.transform.position) < ai.AttackRange);
 		Assert.True(Vector3.Dot(enemy.transform.forward, (ai.Target.transform.position - enemy.transform.position).normalized) > 0.9f);
+	}
+
+	[Fact]
+	public void AnAIPilotThatLosesTrackOfItsTargetSearchesOnce()
+	{
+		var host = Fight();
+		var ai = EnemyAhead(30).GetComponent<PlaneAI>();
+		ai.enabled = true;
+		RunUntil(host, () => ai.loseTarget);
+		RunUntil(host, () => !ai.loseTarget);
+		Assert.InRange(ai.TrackScore, 1, 999);
 	}
 
 	[Fact]
@@ -183,6 +198,7 @@ public class FightTests
 		Press(host, "Button 1");
 		Assert.Equal((false, 1f, ""), (GameManager.Paused, Time.timeScale, Units));
 		Assert.True(mixer.GetFloat("PlanesVol", out level) && level == 0);
+		Assert.Equal(1, Player.GetComponent<PlaneAudio>().Front[0].volume);
 
 		var player = Player;
 		Press(host, "Button 1");

@@ -250,6 +250,7 @@ namespace UnityEngine
 		public const float Rad2Deg = 180 / MathF.PI;
 
 		public static float Abs(float f) => MathF.Abs(f);
+		public static float Max(float a, float b) => MathF.Max(a, b);
 		public static float Sign(float f) => f >= 0 ? 1 : -1;
 		public static float Sin(float f) => MathF.Sin(f);
 		public static float Cos(float f) => MathF.Cos(f);
