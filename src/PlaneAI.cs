@@ -247,7 +247,9 @@ public class PlaneAI : MonoBehaviour
 			}
 			targetPlane = Target.GetComponent<PlaneSimulation>();
 		}
-		else TargetEnemy.Dummy(ref Target);
+		// With no opponents left the wreck stays the target: its Trash tag has the next wave's
+		// opponents taken up, as a new wave gives targets only to Team_B and new wingmen.
+		else TargetEnemy.Dummy(Target);
 		// Any new or kept target starts again from mid score.
 		TrackScore = 500;
 	}

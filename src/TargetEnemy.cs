@@ -7,9 +7,9 @@ public class TargetEnemy : MonoBehaviour {
     int targetIndex = 0;
 
 	/// <summary>
-	/// Sets the caller's target to the closest of enemies.
+	/// Returns the closest of enemies, or target with none.
 	/// </summary>
-	public static void FindClosest(GameObject[] enemies, Vector3 position, ref GameObject target) {
+	public static GameObject FindClosest(GameObject[] enemies, Vector3 position, GameObject target) {
  
         float distance = 1000000f;
         for (int i = 0; i < enemies.Length; i++)
@@ -22,13 +22,13 @@ public class TargetEnemy : MonoBehaviour {
             }
 
         }
-
+        return target;
     }
 
 	/// <summary>
-	/// Sets the caller's target to the Dummy marker high above, made on first use.
+	/// Returns the Dummy marker high above, made on first use.
 	/// </summary>
-	public static void Dummy(ref GameObject target)
+	public static GameObject Dummy(GameObject target)
 	{
 
 		if (GameObject.Find ("Dummy") == null) {
@@ -43,6 +43,7 @@ public class TargetEnemy : MonoBehaviour {
 
 		else
 			target = GameObject.Find ("Dummy");
+		return target;
 	}
 
     /// <summary>
@@ -126,7 +127,7 @@ public class TargetEnemy : MonoBehaviour {
 
 		} else {
 
-			Dummy (ref Target);
+			Target = Dummy (Target);
 
 		}
 
