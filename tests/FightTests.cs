@@ -161,11 +161,18 @@ public class FightTests
 	}
 
 	[Fact]
-	public void AnAIPilotThatLosesTrackOfItsTargetSearchesOnce()
+	public void AnAIPilotTurnsToItsTargetBehindBankingUpToItsLimitAndOnLosingTrackSearchesOnce()
 	{
 		var host = Fight();
-		var ai = EnemyAhead(30).GetComponent<PlaneAI>();
+		var enemy = EnemyAhead(30);
+		enemy.transform.position += new Vector3(10, 0, 0);
+		var ai = enemy.GetComponent<PlaneAI>();
+		var sim = enemy.GetComponent<PlaneSimulation>();
 		ai.enabled = true;
+		for (int i = 0; i < 120 && enemy.transform.eulerAngles.z is < 70 or > 180; i++) host.Run("run 1");
+		float roll = sim.SteeringInput.z;
+		host.Run("run 2");
+		Assert.True(sim.SteeringInput.z < roll);
 		RunUntil(host, () => ai.loseTarget);
 		RunUntil(host, () => !ai.loseTarget);
 		Assert.InRange(ai.TrackScore, 1, 999);
