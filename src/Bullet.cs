@@ -51,10 +51,7 @@ public class Bullet : MonoBehaviour
 			bullet.isKinematic = false;
 			// Unparenting lets the bullet fly independently of the gun's later motion.
 			transform.parent = null;
-			var collider = GetComponent<BoxCollider>();
-			bool a;
-			renderers[0].enabled = a = renderers[1].enabled = true;
-			collider.enabled = a;
+			renderers[0].enabled = renderers[1].enabled = GetComponent<BoxCollider>().enabled = true;
 			bullet.velocity = transform.forward * 800f;
 			Fire = false;
 		} 
@@ -71,10 +68,7 @@ public class Bullet : MonoBehaviour
 		if (reload)
 		{
 			bullet.isKinematic = true;
-			var collider = GetComponent<BoxCollider>();
-			bool a;
-			renderers[0].enabled = a = renderers[1].enabled = false;
-			collider.enabled = a;
+			renderers[0].enabled = renderers[1].enabled = GetComponent<BoxCollider>().enabled = false;
 
 			// Without a gun to return to, the pooled bullet has nowhere to go and is destroyed.
 			if (gun != null)

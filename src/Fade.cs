@@ -28,8 +28,7 @@ public class Fade : MonoBehaviour {
 
 	Color fade(Color fadeTo, string col) {
 		// Exponential ease: each frame covers deltaTime times mySpeed of the remaining gap.
-		Color temp = Color.Lerp (FadeMe.material.GetColor(col), fadeTo, Time.deltaTime*mySpeed);
-		return temp;
+		return Color.Lerp (FadeMe.material.GetColor(col), fadeTo, Time.deltaTime*mySpeed);
 	}
 
 	void FadeColor () {

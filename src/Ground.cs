@@ -26,8 +26,7 @@ public class Ground : MonoBehaviour
 	{
 		// Accumulates the player's horizontal movement; world z maps to texture v.
 		texOffset = new Vector2(texOffset.x + referenceSource.PositionDelta.x, texOffset.y + referenceSource.PositionDelta.z);
-		Vector2 offset = texOffset;
 
-		GroundRenderer.material.SetTextureOffset("_MainTex", offset*-textureScale);
+		GroundRenderer.material.SetTextureOffset("_MainTex", texOffset*-textureScale);
 	}
 }

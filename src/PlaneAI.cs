@@ -134,8 +134,7 @@ public class PlaneAI : MonoBehaviour
 
 	bool checkLevel (float minAngle, bool Roll)
 	{
-		bool check = (Roll) ? Mathf.Abs (rollAngle) > minAngle : Mathf.Abs(pitchAngle) > minAngle;
-		return check;		
+		return (Roll) ? Mathf.Abs (rollAngle) > minAngle : Mathf.Abs(pitchAngle) > minAngle;
 	}
 
 	void level (float minAngle, bool Roll)

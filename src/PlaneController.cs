@@ -31,17 +31,15 @@ public class PlaneController : MonoBehaviour {
 	int Euler2Axis(float component, float AddThreshold)
 	{
 
-        // Folds the other axis into 0..180 before scaling, so 350 counts the same as 10. Threshold
-        // must not be zero, or this integer division throws.
+        // Folds the other axis into 0..180 before scaling, so 350 counts the same as 10. With
+        // Threshold 0 the division gives infinity or NaN, and every angle maps to 0.
         AddThreshold = AddThreshold < 180
             ? AddThreshold / Threshold : 
             (360 - AddThreshold) / Threshold;
 
-        int a = Threshold + AddThreshold < component && component < 180 ? 1      
+        return Threshold + AddThreshold < component && component < 180 ? 1
             : 360 - Threshold - AddThreshold > component && 
                       component > 180 ? -1 : 0;
-
-        return a;
 	}
 
 	/// <summary>
