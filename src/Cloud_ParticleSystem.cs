@@ -160,7 +160,7 @@ public class Cloud_ParticleSystem : MonoBehaviour
 		cloudFilter.mesh.normals = particleNormals;
 		cloudFilter.mesh.uv = texCoords;
 
-		MeshRenderer cloudRenderer = gameObject.AddComponent<MeshRenderer>() as MeshRenderer;
+		MeshRenderer cloudRenderer = gameObject.AddComponent<MeshRenderer>();
 		// The brightness factor goes from 2 at DayTime 0 to 0.75 at DayTime 1.
 		BillboardMaterial.SetColor("_ColorBase", (2-Settings.DayTime*1.25f)*Color.Lerp(Settings.Environment[1], Settings.Environment[6],Settings.DayTime));
 

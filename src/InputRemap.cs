@@ -120,10 +120,10 @@ public class InputRemap : MonoBehaviour {
             for (int k = 1; k < axisMapping.Length; k++) {
                 if (Input.GetAxis(AxisNames[k]) != 0)
                 {
-                    axisMapping[(int)(Convert.ToInt16(myAction) - nonAxis)] = JustAssigned = k;
+                    axisMapping[Convert.ToInt16(myAction) - nonAxis] = JustAssigned = k;
                     PlayerPrefs.SetInt(myAction.ToString(), k);
                     // Prints the action's slot, to check that it holds the axis just stored.
-                    Debug.Log(AxisNames[k] + " mapped to " + myAction.ToString() + " / Mapping[" + (Convert.ToInt16(myAction) - nonAxis) + "] = " + axisMapping[(int)(Convert.ToInt16(myAction) - nonAxis)]);
+                    Debug.Log(AxisNames[k] + " mapped to " + myAction.ToString() + " / Mapping[" + (Convert.ToInt16(myAction) - nonAxis) + "] = " + axisMapping[Convert.ToInt16(myAction) - nonAxis]);
                     return;
                 }
             }
@@ -132,7 +132,7 @@ public class InputRemap : MonoBehaviour {
             for (int k = 1; k < buttonMapping.Length; k++) {
                 if (Input.GetButton(ButtonNames[k]))
                 {
-                    buttonMapping[(int)(Convert.ToInt16(myAction))] = JustAssigned = k;
+                    buttonMapping[Convert.ToInt16(myAction)] = JustAssigned = k;
                     PlayerPrefs.SetInt(myAction.ToString(), k);
                     return;
                 }
@@ -147,14 +147,14 @@ public class InputRemap : MonoBehaviour {
             for (int k = 1; k < axisMapping.Length; k++) {
                 // A slot is a duplicate only when it holds the same nonzero input and is not the
                 // action's own slot; unmapped actions (0) never collide.
-                if (axisMapping[(int)(Convert.ToInt16(myAction) - nonAxis)] == axisMapping[k] && axisMapping[k] != 0 && Convert.ToInt16(myAction) - nonAxis != k) {
+                if (axisMapping[Convert.ToInt16(myAction) - nonAxis] == axisMapping[k] && axisMapping[k] != 0 && Convert.ToInt16(myAction) - nonAxis != k) {
                     Debug.Log (myAction.ToString() + " is mapped twice");
                     return true;
                 }
             }
         } else {
             for (int k = 1; k < buttonMapping.Length; k++) {
-                if (buttonMapping[(int)Convert.ToInt16(myAction)] == buttonMapping[k] && buttonMapping[k] != 0 &&  Convert.ToInt16(myAction) != k) {
+                if (buttonMapping[Convert.ToInt16(myAction)] == buttonMapping[k] && buttonMapping[k] != 0 &&  Convert.ToInt16(myAction) != k) {
                     Debug.Log (myAction.ToString() + " is mapped twice");
                     return true;
                 }
@@ -166,9 +166,9 @@ public class InputRemap : MonoBehaviour {
     // Unassignt (remove mapping) of input (Button or Axis)
     public static void UnassignInput(ActionType myAction, InputType myInput) {
         if (myInput == InputType.Axis) {
-            axisMapping[(int)(Convert.ToInt16(myAction) - nonAxis)] = 0;
+            axisMapping[Convert.ToInt16(myAction) - nonAxis] = 0;
         } else {
-            buttonMapping[(int)Convert.ToInt16(myAction)] = 0;
+            buttonMapping[Convert.ToInt16(myAction)] = 0;
         }
         // Saved as 0, so the next Initiate loads no binding rather than the default.
         PlayerPrefs.SetInt(myAction.ToString(), 0);
@@ -177,17 +177,17 @@ public class InputRemap : MonoBehaviour {
     // on update call Input.GetButton, passing the correct button Name
     public static bool GetButton(ActionType action) {
         // An unmapped action resolves to ButtonNames[0], "Undefined".
-        return Input.GetButton(ButtonNames[buttonMapping[(int)Convert.ToInt16(action)]]);
+        return Input.GetButton(ButtonNames[buttonMapping[Convert.ToInt16(action)]]);
     }
 
     // on update call Input.GetButtonDown, passing the correct button Name
     public static bool GetButtonDown(ActionType action) {
-        return Input.GetButtonDown(ButtonNames[(buttonMapping[(int)Convert.ToInt16(action)])]);
+        return Input.GetButtonDown(ButtonNames[(buttonMapping[Convert.ToInt16(action)])]);
     }
 
     // on update call Input.GetAxis, passing the correct axis Name
     public static float GetAxis(ActionType action) {
-        return Input.GetAxis(AxisNames[(axisMapping[(int)Convert.ToInt16(action)-nonAxis])]);
+        return Input.GetAxis(AxisNames[(axisMapping[Convert.ToInt16(action)-nonAxis])]);
     }
 
     // Track last assigned mapping

@@ -170,9 +170,9 @@ public class MenuManager : MonoBehaviour {
         SFX.value        = Settings.SFX = PlayerPrefs.HasKey("SFX") ? PlayerPrefs.GetInt("SFX") : 100;
         // Maps the 0..100 slider to mixer decibels: 100 gives 0 dB, 50 gives -40 dB, 0 gives -80
         // dB.
-        Master.SetFloat("SFXVol", ((float)Settings.SFX - 100) * 0.8f);
+        Master.SetFloat("SFXVol", (Settings.SFX - 100) * 0.8f);
         Music.value      = Settings.Music = PlayerPrefs.HasKey("Music") ? PlayerPrefs.GetInt("Music") : 100;
-        Master.SetFloat("MusicVol", ((float)Settings.Music - 100) * 0.8f);
+        Master.SetFloat("MusicVol", (Settings.Music - 100) * 0.8f);
     }
 
     public void SopwithLoadSettings () {
