@@ -31,10 +31,10 @@ public class Bullet : MonoBehaviour
 
 	static void randomizeInaccuracy()
 	{
-		float cos = Mathf.Sin(89f);
-		float sin = Mathf.Cos(97f);
-		float x = inaccuracy.x*sin-inaccuracy.y*cos;
-		float y = inaccuracy.x*cos+inaccuracy.y*sin;
+		float sin = Mathf.Sin(89f);
+		float cos = Mathf.Cos(97f);
+		float x = inaccuracy.x*cos-inaccuracy.y*sin;
+		float y = inaccuracy.x*sin+inaccuracy.y*cos;
 		// Halving the normalized vector caps the deviation at half a degree on each axis.
 		inaccuracy = new Vector2(x, y).normalized/2;
 	}

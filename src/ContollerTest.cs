@@ -144,16 +144,15 @@ public class ContollerTest : MonoBehaviour
     void Turn(float h)
     {
         Quaternion fromTo = transform.localRotation;
-        // Facing right uses LookRotation(right); the names are swapped relative to the direction.
-        Quaternion left = Quaternion.LookRotation(Vector3.right);
-        Quaternion right = Quaternion.LookRotation(Vector3.left);
+        Quaternion faceRight = Quaternion.LookRotation(Vector3.right);
+        Quaternion faceLeft = Quaternion.LookRotation(Vector3.left);
         if (h > 0)
         {
-            faceTo = left;
+            faceTo = faceRight;
         }
         if (h < 0)
         {
-            faceTo = right;
+            faceTo = faceLeft;
         }
         // Without input faceTo keeps its last value, so the character keeps its heading.
         playerRigidbody.rotation = Quaternion.Slerp(fromTo, faceTo, Time.deltaTime * turnspeed);

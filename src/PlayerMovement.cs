@@ -69,13 +69,13 @@ public class PlayerMovement : MonoBehaviour {
 	void Grounded() {
 		// Rays start groundDistance - 0.2 above the pivot; e.g. the default 0.5 casts from +0.3
 		// down to -0.2, at x -0.15, 0 and +0.15.
-		Vector3 left = new Vector3 (0.15f, groundDistance - 0.2f, 0);
+		Vector3 right = new Vector3 (0.15f, groundDistance - 0.2f, 0);
 		Vector3 center = new Vector3 (0, groundDistance - 0.2f, 0);
-		Vector3 right = new Vector3 (-0.15f, groundDistance - 0.2f, 0);
+		Vector3 left = new Vector3 (-0.15f, groundDistance - 0.2f, 0);
 
-		Ray r = new Ray (transform.position + left, -Vector3.up);
+		Ray r = new Ray (transform.position + right, -Vector3.up);
 		Ray m = new Ray (transform.position + center, -Vector3.up);
-		Ray l = new Ray (transform.position + right, -Vector3.up);
+		Ray l = new Ray (transform.position + left, -Vector3.up);
 
 		// Never grounded while climbing; a hit by any one of the three rays is enough.
 		grounded = climbing == false && Physics.Raycast (r, groundDistance) || climbing == false && Physics.Raycast (m, groundDistance) || climbing == false && Physics.Raycast (l, groundDistance);
